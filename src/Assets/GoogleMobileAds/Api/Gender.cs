@@ -1,0 +1,15 @@
+namespace GoogleMobileAds.Api
+{
+    // Enumerates gender types.
+    public enum Gender
+    {
+        // Unknown.
+        Unknown = 0,
+
+        // Male.
+        Male,
+
+        // Female.
+        Female
+    }
+}

@@ -1,0 +1,98 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SetBlockOnTop_NesessaryBlocks : TotalBlockCommander_NesessaryBlocks {
+
+    private GameObject CenterGO;
+    private Vector3 center;
+    public float startTime;
+    public bool thisSetting;
+    public bool isOnTop;
+
+
+    // Use this for initialization
+    void Start()
+    {
+        if (GameObject.Find("Game Controller").GetComponent<TotalBlockCommander_NesessaryBlocks>())
+        {
+            gameObject.GetComponent<SetBlockOnTop>().enabled = false;
+            gameObject.GetComponent<SetBlockOnTop_TimeLimit>().enabled = false;
+            CenterGO = GameObject.Find("BuildCenter");
+            center = CenterGO.transform.position;
+
+            startTime = Time.time;
+        }
+
+    }
+
+
+    void OnCollisionEnter(Collision collision)
+    {
+
+        if (gameObject.GetComponent<Rigidbody>().isKinematic && GameObject.Find("Game Controller").GetComponent<TotalBlockCommander_NesessaryBlocks>())
+        {
+            gameObject.GetComponent<Rigidbody>().isKinematic = false;
+            thisSetting = false;
+
+        }
+
+    }
+
+
+    void OnTriggerEnter(Collider col)
+    {
+        if (col.gameObject.tag == "Block")
+        {
+            if (col.isTrigger && thisSetting && GameObject.Find("Game Controller").GetComponent<TotalBlockCommander_NesessaryBlocks>())
+            {
+                thisSetting = false;
+            }
+        }
+    }
+
+
+    void OnTriggerExit(Collider col)
+    {
+
+        if (col.gameObject.name == "Platform (1)" && !TotalBlockCommander_NesessaryBlocks.isSetting)
+        {
+            if (col.isTrigger && GameObject.Find("Game Controller").GetComponent<TotalBlockCommander_NesessaryBlocks>())
+            {
+                SettingProcess();
+            }
+        }
+
+
+
+    }
+
+    void SettingProcess()
+    {
+        if (!isGameOver)
+        {
+
+            CenterGO.transform.rotation = Quaternion.Euler(30, 0, 0);
+
+
+            transform.position = new Vector3(center.x, highestBlock.transform.position.y + 1f, center.z);
+            highestBlock = gameObject;
+
+
+            gameObject.GetComponent<Rigidbody>().isKinematic = true;
+
+            transform.rotation = Quaternion.Euler(90, 0, 0);
+
+            GameObject.Find("Slider").GetComponent<SliderScript>().max = highestBlock.transform.position.y;
+
+            GameObject.Find("Slider").GetComponent<Slider>().value = Mathf.Lerp(GameObject.Find("Slider").GetComponent<Slider>().value, GameObject.Find("Slider").GetComponent<SliderScript>().max, (Time.time - startTime) * 0.1f);
+
+            isSetting = true;
+
+            thisSetting = true;
+
+            BlockTranslate(gameObject);
+
+        }
+
+    }
+}
