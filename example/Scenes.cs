@@ -14,6 +14,7 @@ public static partial class Scenes
             "Level", "Level_TimeLimit", "Level_NesessaryBlocks", "Level_LocalMultiplayer" };
         SceneManager.builders[0] = LanguageChoice;
         SceneManager.builders[1] = LobbyLoading;
+        SceneManager.builders[3] = Lobby;
         SceneManager.builders[4] = LevelLoading;
     }
 

@@ -78,7 +78,7 @@ namespace UnityEngine
         {
             float d = (float)(radians * Mathf.Rad2Deg) % 360f;
             if (d < 0) d += 360f;
-            return Math.Abs(d - 360f) < 1e-3f ? 0 : d;
+            return Math.Abs(d - 360f) < 1e-3f ? 0 : d + 0f;
         }
 
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
