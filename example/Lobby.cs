@@ -87,7 +87,6 @@ public static partial class Scenes
         Shop();
         LobbySettingsCanvas();
 
-        MakeBlockPrefabs();
         var controller = Make("GameController", null, typeof(EnergyManager), typeof(GlobalDataSaving));
         controller.AddComponent<ShopContentSaving>().blockPrefabs = blockPrefabs;
         controller.AddComponent<SaveLevelsStates>().levelsQuan = 12;

@@ -12,6 +12,7 @@ public static partial class Scenes
     {
         SceneManager.sceneNames = new[] { "LanguageChoice", "Loadin'Lobby", "Education", "Lobby", "Loadin'Level",
             "Level", "Level_TimeLimit", "Level_NesessaryBlocks", "Level_LocalMultiplayer" };
+        MakeBlockPrefabs();
         SceneManager.builders[0] = LanguageChoice;
         SceneManager.builders[1] = LobbyLoading;
         SceneManager.builders[3] = Lobby;

@@ -61,12 +61,12 @@ public class ShopPanelsControl : MonoBehaviour
             if (GameObject.Find("GameController").GetComponent<GlobalDataSaving>().ShowLang() == "Eng")
             {
                 blocks.transform.GetChild(i).gameObject.transform.GetChild(3).transform.GetChild(0).GetComponent<Text>().text = "Buy";
-                bonuses.transform.GetChild(i).gameObject.transform.GetChild(3).transform.GetChild(0).GetComponent<Text>().text = "Buy";
+                if (i < bonuses.transform.childCount) bonuses.transform.GetChild(i).gameObject.transform.GetChild(3).transform.GetChild(0).GetComponent<Text>().text = "Buy";
             }
             else if (GameObject.Find("GameController").GetComponent<GlobalDataSaving>().ShowLang() == "Rus")
             {
                 blocks.transform.GetChild(i).gameObject.transform.GetChild(3).transform.GetChild(0).GetComponent<Text>().text = "Купить";
-                bonuses.transform.GetChild(i).gameObject.transform.GetChild(3).transform.GetChild(0).GetComponent<Text>().text = "Купить";
+                if (i < bonuses.transform.childCount) bonuses.transform.GetChild(i).gameObject.transform.GetChild(3).transform.GetChild(0).GetComponent<Text>().text = "Купить";
             }
         }
 
