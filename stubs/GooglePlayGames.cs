@@ -86,6 +86,7 @@ namespace GooglePlayGames
         {
             user.authenticated = false;
             user.userName = "";
+            if (DebugLogEnabled) UnityEngine.Debug.Log("GPGS signed out");
         }
 
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
