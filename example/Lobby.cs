@@ -23,6 +23,9 @@ public static partial class Scenes
             var block = Make("JengaBlock_" + (i + 1), null, typeof(MeshRenderer), typeof(Rigidbody), typeof(BoxCollider));
             block.tag = "Block";
             block.GetComponent<BoxCollider>().size = new Vector3(0.6f, 1.8f, 0.3f);
+            var touch = block.AddComponent<BoxCollider>();
+            touch.size = new Vector3(0.62f, 1.82f, 0.32f);
+            touch.isTrigger = true;
             Make("Outline", block, typeof(MeshRenderer)).GetComponent<MeshRenderer>().enabled = false;
             block.AddComponent<SetBlockOnTop>();
             block.AddComponent<SetBlockOnTop_TimeLimit>();
@@ -85,7 +88,8 @@ public static partial class Scenes
         Label("Description", info, "");
 
         Shop();
-        LobbySettingsCanvas();
+        SettingsCanvas();
+        Find("Settings CANVAS").AddComponent<LobbySettings>();
 
         var controller = Make("GameController", null, typeof(EnergyManager), typeof(GlobalDataSaving));
         controller.AddComponent<ShopContentSaving>().blockPrefabs = blockPrefabs;
@@ -158,29 +162,5 @@ public static partial class Scenes
         Button("Buy", item, "Buy");
         Label("Price", item, "");
         return item;
-    }
-
-    static void LobbySettingsCanvas()
-    {
-        var settings = Canvas("Settings CANVAS", false);
-        var panel = Ui("Panel", settings, typeof(Image));
-        Label("Title", panel, "S E T T I N G S");
-        var rows = Ui("Rows", panel);
-        Label("MusicLabel", rows, "Music");
-        Ui("Toggle", Ui("Mus", rows), typeof(Toggle)).GetComponent<Toggle>().isOn = true;
-        var slider = Ui("Slider", Ui("CamSens", rows), typeof(Slider)).GetComponent<Slider>();
-        slider.minValue = 0.005f;
-        slider.maxValue = 0.05f;
-        slider.value = 0.02f;
-        Label("LanguageLabel", rows, "Language");
-        Label("SensitivityLabel", rows, "Camera sensitivity");
-        Button("Confirm", rows, "Confirm");
-        foreach (var language in new[] { "Eng", "Rus" })
-        {
-            var choice = Ui(language, rows, typeof(Image), typeof(Button));
-            Ui("Tick", choice, typeof(Image));
-            Label("Text", choice, language == "Eng" ? "English" : "Русский");
-        }
-        settings.AddComponent<LobbySettings>();
     }
 }

@@ -49,7 +49,8 @@ public class Player
             case "trigger":
             case "exit":
             case "collide":
-                var other = Object(w[2]).GetComponent<Collider>();
+                var colliders = Object(w[2]).GetComponents<Collider>();
+                var other = w[0] == "collide" ? colliders[0] : Array.Find(colliders, x => x.isTrigger) ?? colliders[0];
                 string message = w[0] == "trigger" ? "OnTriggerEnter" : w[0] == "exit" ? "OnTriggerExit" : "OnCollisionEnter";
                 Object(w[1]).SendMessage(message, w[0] == "collide" ? (object)new Collision(other) : other);
                 break;
@@ -162,6 +163,7 @@ public class Player
             case Button x: return "Button " + On(x.enabled) + " interactable " + x.interactable;
             case MeshRenderer x: return "MeshRenderer " + On(x.enabled);
             case Rigidbody x: return "Rigidbody isKinematic " + x.isKinematic;
+            case Collider x: return c.GetType().Name + (x.isTrigger ? " trigger" : "");
             case Behaviour x: return c.GetType().Name + " " + On(x.enabled);
             case Transform _: return null;
             default: return c.GetType().Name;

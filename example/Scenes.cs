@@ -17,6 +17,7 @@ public static partial class Scenes
         SceneManager.builders[1] = LobbyLoading;
         SceneManager.builders[3] = Lobby;
         SceneManager.builders[4] = LevelLoading;
+        SceneManager.builders[5] = ClassicGame;
     }
 
     static GameObject Make(string name, GameObject parent, params Type[] types)
