@@ -96,7 +96,7 @@ public static partial class Scenes
         var rows = Ui("Rows", panel);
         Label("MusicLabel", rows, "Music");
         Ui("Toggle", Ui("Mus", rows), typeof(Toggle)).GetComponent<Toggle>().isOn = true;
-        var sensitivity = Ui("Slider", Ui("CamSens", rows), typeof(Slider)).GetComponent<Slider>();
+        var sensitivity = Ui("Sensitivity", Ui("CamSens", rows), typeof(Slider)).GetComponent<Slider>();
         sensitivity.minValue = 0.005f;
         sensitivity.maxValue = 0.05f;
         sensitivity.value = 0.02f;
