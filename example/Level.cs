@@ -117,5 +117,25 @@ public static partial class Scenes
         Find("Settings CANVAS").AddComponent<SettingsController>();
     }
 
+    static void TimeLimitGame()
+    {
+        var limiter = Label("TimeLimiter", Level(typeof(TotalBlockCommander_TimeLimit)), "");
+        Label("Seconds", limiter, "");
+        Label("Text", limiter, "");
+        Find("Settings CANVAS").AddComponent<SettingsController>();
+    }
+
+    static void NesessaryBlocksGame()
+    {
+        Label("Count", Label("LeftBlocks", Level(typeof(TotalBlockCommander_NesessaryBlocks)), "Blocks left:"), "6");
+        Find("Settings CANVAS").AddComponent<SettingsController>();
+    }
+
+    static void TwoPlayersGame()
+    {
+        Level(typeof(TotalBlockCommander_LocalMult));
+        Find("Settings CANVAS").AddComponent<SettingsController>();
+    }
+
     static GameObject Find(string name) { return GameObject.Find(name); }
 }

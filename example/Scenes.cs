@@ -18,6 +18,9 @@ public static partial class Scenes
         SceneManager.builders[3] = Lobby;
         SceneManager.builders[4] = LevelLoading;
         SceneManager.builders[5] = ClassicGame;
+        SceneManager.builders[6] = TimeLimitGame;
+        SceneManager.builders[7] = NesessaryBlocksGame;
+        SceneManager.builders[8] = TwoPlayersGame;
     }
 
     static GameObject Make(string name, GameObject parent, params Type[] types)
