@@ -34,7 +34,7 @@ public static partial class Scenes
     }
 
     // The objects every game scene holds, with the commander of its mode on "Game Controller".
-    static GameObject Level(Type commander)
+    static GameObject Level(Type commander, bool tutorial = false)
     {
         var hud = Ui("Canvas", null, typeof(Canvas));
         Label("Turn", hud, "");
@@ -72,18 +72,17 @@ public static partial class Scenes
         camera.tag = "MainCamera";
         camera.transform.localPosition = new Vector3(0, 0, -8);
         center.AddComponent<CameraMovement>();
-        camera.AddComponent<WinOrLose>();
-        slider.AddComponent<SliderScript>();
-        slider.GetComponent<Slider>().value = slider.GetComponent<SliderScript>().min;
+        ((Behaviour)camera.AddComponent(tutorial ? typeof(WinOrLoseED) : typeof(WinOrLose))).enabled = !tutorial;
+        slider.AddComponent(tutorial ? typeof(SliderScriptED) : typeof(SliderScript));
+        slider.GetComponent<Slider>().value = slider.GetComponent<Slider>().minValue;
 
-        var controller = Make("Game Controller", null);
+        var controller = Make("Game Controller", null, typeof(GlobalDataSaving));
         controller.AddComponent(commander);
-        controller.AddComponent<GlobalDataSaving>();
         controller.AddComponent<ShopContentSaving>().blockPrefabs = blockPrefabs;
         foreach (var t in new[] { typeof(SaveLevelsStates), typeof(EnergyManager), typeof(LoadScene), typeof(Achievements), typeof(ToolsToggle) })
             controller.AddComponent(t);
-        floor.AddComponent<BlockDestroyer>();
-        Make("Generator", null, typeof(GenerateBlocks));
+        ((Behaviour)floor.AddComponent(tutorial ? typeof(BlockDestroyerED) : typeof(BlockDestroyer))).enabled = !tutorial;
+        if (!tutorial) Make("Generator", null, typeof(GenerateBlocks));
         hud.AddComponent<TogglePanel>();
         return hud;
     }
@@ -135,6 +134,25 @@ public static partial class Scenes
     {
         Level(typeof(TotalBlockCommander_LocalMult));
         Find("Settings CANVAS").AddComponent<SettingsController>();
+    }
+
+    // Scene 2: the classic game's objects, led by the tutorial's dialog.
+    static void Tutorial()
+    {
+        var dialog = Ui("Dialog CANVAS", null, typeof(Canvas));
+        var pointer = Ui("POINTER", dialog, typeof(Image), typeof(Animation));
+        pointer.GetComponent<Image>().enabled = false;
+        Label("Text", Ui("Dialog Window", dialog, typeof(Image), typeof(Button)), "");
+        Level(typeof(EDcommander), true);
+        var controller = Find("Game Controller");
+        controller.GetComponent<EDcommander>().block = tutorialBlock;
+        controller.AddComponent<TotalBlockCommanderED>().enabled = false;
+        Find("Settings CANVAS").AddComponent<SettingsController>();
+        Find("Menu").GetComponent<Image>().enabled = false;
+        Find("Turn").GetComponent<Text>().enabled = false;
+        Find("Slider").GetComponent<Slider>().interactable = false;
+        foreach (var hidden in new[] { "Push_control/0", "Pull_control/0", "Rotate_control/0", "Slider/0", "Slider/1/0", "Slider/2/0" })
+            Player.Object(hidden).GetComponent<Image>().enabled = false;
     }
 
     static GameObject Find(string name) { return GameObject.Find(name); }

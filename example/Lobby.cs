@@ -6,6 +6,7 @@ using UnityEngine.UI;
 public static partial class Scenes
 {
     static GameObject[] blockPrefabs;
+    static GameObject tutorialBlock;
 
     static readonly string[] titlesEng = { "Rookie", "Beginner", "Cadet", "Exxperienced", "PRO", "Adventure begins!",
         "It's getting harder...", "Nowhere to retreat!", "Mission Complete!", "Honorary sponsor", "Embanker" };
@@ -19,21 +20,23 @@ public static partial class Scenes
         Engine.makingPrefabs = true;
         blockPrefabs = new GameObject[10];
         for (int i = 0; i < 10; i++)
-        {
-            var block = Make("JengaBlock_" + (i + 1), null, typeof(MeshRenderer), typeof(Rigidbody), typeof(BoxCollider));
-            block.tag = "Block";
-            block.GetComponent<BoxCollider>().size = new Vector3(0.6f, 1.8f, 0.3f);
-            var touch = block.AddComponent<BoxCollider>();
-            touch.size = new Vector3(0.62f, 1.82f, 0.32f);
-            touch.isTrigger = true;
-            Make("Outline", block, typeof(MeshRenderer)).GetComponent<MeshRenderer>().enabled = false;
-            block.AddComponent<SetBlockOnTop>();
-            block.AddComponent<SetBlockOnTop_TimeLimit>();
-            block.AddComponent<SetBlockOnTop_NesessaryBlocks>();
-            block.AddComponent<SetBlockOnTop_LocalMult>();
-            blockPrefabs[i] = block;
-        }
+            blockPrefabs[i] = Block("JengaBlock_" + (i + 1), typeof(SetBlockOnTop), typeof(SetBlockOnTop_TimeLimit), typeof(SetBlockOnTop_NesessaryBlocks), typeof(SetBlockOnTop_LocalMult));
+        tutorialBlock = Block("JengaBlock_Tutorial", typeof(SetBlockOnTopED));
         Engine.makingPrefabs = false;
+    }
+
+    // A block: solid, with a trigger that tells a block landing on it, and its outline as child 0.
+    static GameObject Block(string name, params Type[] scripts)
+    {
+        var block = Make(name, null, typeof(MeshRenderer), typeof(Rigidbody), typeof(BoxCollider));
+        block.tag = "Block";
+        block.GetComponent<BoxCollider>().size = new Vector3(0.6f, 1.8f, 0.3f);
+        var touch = block.AddComponent<BoxCollider>();
+        touch.size = new Vector3(0.62f, 1.82f, 0.32f);
+        touch.isTrigger = true;
+        Make("Outline", block, typeof(MeshRenderer)).GetComponent<MeshRenderer>().enabled = false;
+        foreach (var script in scripts) block.AddComponent(script);
+        return block;
     }
 
     static Sprite Blank(string name) { return new Sprite { name = name }; }

@@ -15,6 +15,7 @@ public static partial class Scenes
         MakeBlockPrefabs();
         SceneManager.builders[0] = LanguageChoice;
         SceneManager.builders[1] = LobbyLoading;
+        SceneManager.builders[2] = Tutorial;
         SceneManager.builders[3] = Lobby;
         SceneManager.builders[4] = LevelLoading;
         SceneManager.builders[5] = ClassicGame;
