@@ -40,8 +40,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider;
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
         public Collision(Collider collider) { this.collider = collider; }
     }
 
@@ -52,7 +50,7 @@ namespace UnityEngine
         public static float volume = 1f;
     }
 
-    public enum PlayMode { StopSameLayer, StopAll }
+    public enum PlayMode { StopAll }
 
     public class Animation : Behaviour
     {
@@ -70,7 +68,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public float distance;
-        public Vector3 point;
         public Transform transform { get { return collider.transform; } }
     }
 
@@ -117,7 +114,7 @@ namespace UnityEngine
                     far = Math.Min(far, Math.Max(t1, t2));
                     miss = near > far;
                 }
-                if (!miss) hits.Add(new RaycastHit { collider = box, distance = near, point = ray.origin + ray.direction * near });
+                if (!miss) hits.Add(new RaycastHit { collider = box, distance = near });
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }

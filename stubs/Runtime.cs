@@ -18,7 +18,7 @@ namespace UnityEngine
         public static float timeScale = 1f;
     }
 
-    public enum KeyCode { None, Home, Menu, Escape }
+    public enum KeyCode { Home, Menu }
 
     public static class Input
     {
@@ -49,7 +49,7 @@ namespace UnityEngine
     }
 
     public enum RuntimePlatform { Android }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {

@@ -7,12 +7,7 @@ public class AdsAndAchievementsTests
 {
     static GlobalDataSaving Saving { get { return Game.Get<GlobalDataSaving>("GameController"); } }
 
-    static Game Lobby(string language)
-    {
-        var game = new Game().Load(3);
-        game.Play("run 0.1", "call GameController GlobalDataSaving.SaveLang " + language);
-        return game;
-    }
+    static Game Lobby(string language) { return LobbyTests.Lobby(language); }
 
     [Fact]
     public void AFinishedRewardedAdPaysCoinsOrEnergyAndUnlocksTheSponsorOnce()

@@ -7,6 +7,13 @@ using Xunit;
 public class LobbyTests
 {
     static GlobalDataSaving Saving { get { return Game.Get<GlobalDataSaving>("GameController"); } }
+    public static Game Lobby(string language)
+    {
+        var game = new Game().Load(3);
+        game.Play("run 0.1", "call GameController GlobalDataSaving.SaveLang " + language);
+        return game;
+    }
+
     static int Lights()
     {
         int lit = 0;

@@ -7,13 +7,7 @@ public class ShopTests
 {
     static GlobalDataSaving Saving { get { return Game.Get<GlobalDataSaving>("GameController"); } }
     static string Label(string path) { return Game.Get<Text>(path).text; }
-
-    static Game Lobby(string language)
-    {
-        var game = new Game().Load(3);
-        game.Play("run 0.1", "call GameController GlobalDataSaving.SaveLang " + language);
-        return game;
-    }
+    static Game Lobby(string language) { return LobbyTests.Lobby(language); }
 
     [Fact]
     public void FirstVisitEquipsTheFirstBlockAndLaterVisitsShowWhatWasBought()
