@@ -8,16 +8,16 @@ public class ClassicGameTests
     // Row 6 (from 1), the block nearest the camera: the one a tap at the screen's centre meets.
     public const string Chosen = "JengaBlock_1(Clone)#17";
 
-    public static Game Classic(string language)
+    internal static Game Classic(string language)
     {
         var game = new Game().Load(5);
         game.Play("call \"Game Controller\" GlobalDataSaving.SaveLang " + language, "run 0.1");
         return game;
     }
 
-    public static void Tap(Game game, float x, float y) { game.Play("press " + x + " " + y, "run 0.02", "release", "run 0.02"); }
+    internal static void Tap(Game game, float x, float y) { game.Play("press " + x + " " + y, "run 0.02", "release", "run 0.02"); }
 
-    public static void PushOutAndPlace(Game game)
+    internal static void PushOutAndPlace(Game game)
     {
         Tap(game, 540, 960);
         game.Play("set Push_control Toggle.isOn true", "call \"Game Controller\" ToolsToggle.Pushing Push_control",
