@@ -107,7 +107,7 @@ namespace UnityEngine
     {
         static IEnumerable<FieldInfo> Fields(Type t)
         {
-            return t.GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => !f.IsNotSerialized);
+            return t.GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => !f.IsDefined(typeof(NonSerializedAttribute), false));
         }
 
         public static string ToJson(object obj)
