@@ -22,7 +22,7 @@ public class Player
         {
             Run(words);
         }
-        catch (Exception e) when (e is TargetInvocationException || e is ArgumentException || e is InvalidOperationException || e is FormatException || e is NullReferenceException)
+        catch (Exception e)
         {
             Console.WriteLine("Error: " + (e.InnerException ?? e).Message);
         }
