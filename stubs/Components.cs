@@ -54,8 +54,7 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public string playing;
-        public bool Play(string animation, PlayMode mode) { playing = animation; return true; }
+        public bool Play(string animation, PlayMode mode) { return true; }
     }
 
     public struct Ray
