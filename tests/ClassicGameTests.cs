@@ -102,6 +102,7 @@ public class ClassicGameTests
     [Fact]
     public void TheComputerTakesAMiddleBlockToTheTopInItsTurn()
     {
+        Random.InitState(3);
         var game = Classic("Rus");
         PushOutAndPlace(game);
         game.Play("call \"Game Controller\" TotalBlockCommander.Claim", "call \"Game Controller\" TotalBlockCommander.Skip", "run 1.1");

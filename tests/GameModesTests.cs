@@ -41,6 +41,7 @@ public class GameModesTests
     [Fact]
     public void NecessaryBlocksCountDownOnlyForTheLitOnesAndWinAtZero()
     {
+        Random.InitState(5);
         var game = Mode(7, "Rus");
         var blocks = GameObject.FindGameObjectsWithTag("Block");
         var lit = Enumerable.Range(0, 54).Where(k => blocks[k].transform.GetChild(0).GetComponent<MeshRenderer>().enabled).ToList();
