@@ -38,12 +38,12 @@ public class GameOverTests
     }
 
     [Fact]
-    public void ATowerFallingInYourTurnLosesAfterTheInterstitialAd()
+    public void ATowerFallingInYourTurnLosesAfterOneInterstitialAd()
     {
         var game = OneTurnPlayed(3);
         game.Play("run 11");
-        string log = game.Play("trigger Platform JengaBlock_1(Clone)#4");
-        Assert.Contains("Interstitial ad shown", log);
+        string log = game.Play("trigger Platform JengaBlock_1(Clone)#4", "trigger Platform JengaBlock_1(Clone)#5");
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "Interstitial ad shown"));
         Assert.True(Game.Get<Canvas>("Defeat CANVAS").enabled);
         Assert.False(Game.Get<Canvas>("Victory CANVAS").enabled);
         Assert.False(Game.Get<Image>("Victory CANVAS/0/1/2").enabled);

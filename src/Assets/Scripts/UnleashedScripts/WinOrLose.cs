@@ -16,13 +16,12 @@ public class WinOrLose : TotalBlockCommander
 
     public void GameOver(bool win)
     {
-        if (GameObject.Find("Game Controller").GetComponent<GlobalDataSaving>().ShowPlayedGames() % 3 == 0)
-        {
-            StartCoroutine(ShowAdWhenReady());
-        }
-
         if ((!GameObject.Find("Victory CANVAS").GetComponent<Canvas>().enabled) && (!GameObject.Find("Defeat CANVAS").GetComponent<Canvas>().enabled))
         {
+            if (GameObject.Find("Game Controller").GetComponent<GlobalDataSaving>().ShowPlayedGames() % 3 == 0)
+            {
+                StartCoroutine(ShowAdWhenReady());
+            }
             GameObject.Find("Game Controller").GetComponent<GlobalDataSaving>().SaveMusic(0.4f);
           
             if (GameObject.Find("Game Controller").GetComponent<TotalBlockCommander>() || GameObject.Find("Game Controller").GetComponent<TotalBlockCommander_TimeLimit>() || GameObject.Find("Game Controller").GetComponent<TotalBlockCommander_LocalMult>())
