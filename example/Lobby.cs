@@ -64,6 +64,7 @@ public static partial class Scenes
         var levels = Ui("Levels", hud);
         for (int i = 1; i <= 12; i++) Button("Level_" + i, levels, i.ToString());
         Button("Play_LocalMultiplayer", hud, "2 players").AddComponent<LoadScene>();
+        Button("Play_Education", hud, "Tutorial").AddComponent<LoadScene>();
 
         var noConnection = Ui("Panel", Canvas("NoConnection CANVAS", false));
         Label("Text", noConnection, "No Internet connection");

@@ -112,7 +112,8 @@ public class Player
     {
         var names = target.Split('.');
         var c = Part(o, names[0]);
-        var m = c.GetType().GetMethods().First(x => x.Name == names[1] && x.GetParameters().Length == (argument == null ? 0 : 1));
+        var m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == names[1] && x.GetParameters().Length == (argument == null ? 0 : 1))
+            ?? throw new ArgumentException(names[0] + " has no method " + names[1] + (argument == null ? "()" : "(ARG)"));
         object result = m.Invoke(c, argument == null ? null : new[] { Value(m.GetParameters()[0].ParameterType, argument) });
         if (m.ReturnType != typeof(void)) Console.WriteLine("= " + result);
     }

@@ -64,7 +64,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+        public static void LogError(object message) { Console.WriteLine(message); }
     }
 
     public static class PlayerPrefs
