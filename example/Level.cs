@@ -60,7 +60,10 @@ public static partial class Scenes
         foreach (var name in new[] { "Front", "Back", "Left", "Right", "LeftRotate", "RightRotate", "Claim" }) Button(name, translate, name);
         EndCanvas("Victory CANVAS", "V i c t o r y !");
         EndCanvas("Defeat CANVAS", "D e f e a t");
-        Label("Text", Ui("Panel", Canvas("Energy CANVAS", false)), "No energy left");
+        var energy = Ui("Panel", Canvas("Energy CANVAS", false));
+        Label("Text", energy, "No energy left");
+        Button("Watch", energy, "+1");
+        Label("Text", Ui("Panel", Canvas("NoConnection CANVAS", false)), "No Internet connection");
         Button("Resume", Ui("Panel", Canvas("Pause CANVAS", false)), "Resume");
         SettingsCanvas();
 
@@ -79,7 +82,7 @@ public static partial class Scenes
         var controller = Make("Game Controller", null, typeof(GlobalDataSaving));
         controller.AddComponent(commander);
         controller.AddComponent<ShopContentSaving>().blockPrefabs = blockPrefabs;
-        foreach (var t in new[] { typeof(SaveLevelsStates), typeof(EnergyManager), typeof(LoadScene), typeof(Achievements), typeof(ToolsToggle) })
+        foreach (var t in new[] { typeof(SaveLevelsStates), typeof(EnergyManager), typeof(LoadScene), typeof(Achievements), typeof(ToolsToggle), typeof(AdsController) })
             controller.AddComponent(t);
         ((Behaviour)floor.AddComponent(tutorial ? typeof(BlockDestroyerED) : typeof(BlockDestroyer))).enabled = !tutorial;
         if (!tutorial) Make("Generator", null, typeof(GenerateBlocks));

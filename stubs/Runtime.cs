@@ -18,7 +18,7 @@ namespace UnityEngine
         public static float timeScale = 1f;
     }
 
-    public enum KeyCode { Home, Menu }
+    public enum KeyCode { Escape, Menu }
 
     public static class Input
     {

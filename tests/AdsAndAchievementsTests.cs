@@ -26,6 +26,10 @@ public class AdsAndAchievementsTests
         Assert.True(Game.Get<Image>("EnergyBar/2/0").enabled);
         Assert.True(Game.Get<Canvas>("NoConnection CANVAS").enabled);
         Assert.Equal("Exxperienced", Game.Get<Text>("FloatingWindow/1").text);
+
+        string log = new Game().Load(5).Play("run 0.1", "call \"Game Controller\" AdsController.ShowRewardedAd Watch");
+        Assert.Equal(6, Game.Get<GlobalDataSaving>("Game Controller").ShowEnergy());
+        Assert.Contains("Loading GPGS achievement was failed.", log);
     }
 
     [Fact]
@@ -42,6 +46,10 @@ public class AdsAndAchievementsTests
         game.Play("run 3");
         Assert.Equal(up, Game.Find("FloatingWindow").transform.position.y, 1);
         Assert.True(Saving.ShowAchievements(7));
+
+        game.Play("call GameController Achievements.LoadAchievement 7", "run 5.5", "call GameController Achievements.LoadAchievement 8", "run 8");
+        Assert.Equal(up, Game.Find("FloatingWindow").transform.position.y, 1);
+        Assert.Equal("Миссия завершена!", Game.Get<Text>("FloatingWindow/1").text);
     }
 
     [Fact]

@@ -38,6 +38,25 @@ public class GameOverTests
     }
 
     [Fact]
+    public void WinningTheTwelfthLevelSavesTheThirteenthAndNextOpensIt()
+    {
+        var game = LobbyTests.Lobby("Eng");
+        game.Play("call GameController SaveLevelsStates.SaveMaxLevel 12", "call GameController SaveLevelsStates.SaveCurrentLevel 12", "run 1");
+        ClassicGameTests.PushOutAndPlace(game);
+        game.Play("call \"Game Controller\" TotalBlockCommander.Claim", "call \"Game Controller\" TotalBlockCommander.Skip", "run 1.1",
+            "trigger Platform JengaBlock_1(Clone)#4", "run 0.02");
+        Assert.True(Game.Get<Canvas>("Victory CANVAS").enabled);
+        var levels = Game.Get<SaveLevelsStates>("Game Controller");
+        Assert.Equal(13, levels.ShowMaxLevel());
+        Assert.Equal(0, levels.ShowScore(2));
+        levels.SaveScore(13, 260);
+        Assert.Equal(260, levels.ShowScore(13));
+
+        game.Play("call \"Main Camera\" WinOrLose.SetNextLevel true", "run 1");
+        Assert.Equal(5, SceneManager.activeScene);
+    }
+
+    [Fact]
     public void ATowerFallingInYourTurnLosesAfterOneInterstitialAd()
     {
         var game = OneTurnPlayed(3);
@@ -92,7 +111,7 @@ public class GameOverTests
     }
 
     [Fact]
-    public void PauseStopsTheCountdownAndTheHomeKeyQuits()
+    public void PauseStopsTheCountdownAndTheBackKeyQuits()
     {
         var game = ClassicGameTests.Classic("Eng");
         Assert.False(Game.Find("Pause CANVAS").activeSelf);
@@ -105,7 +124,7 @@ public class GameOverTests
         game.Play("call \"Game Controller\" EnergyManager.Time_1", "run 3");
         Assert.Equal("7", Game.Get<Text>("Waiter/0").text);
 
-        game.Play("key Home", "run 0.02");
+        game.Play("key Escape", "run 0.02");
         Assert.True(Application.quitRequested);
     }
 

@@ -54,7 +54,7 @@ public class LobbyTests
         game.Play("run 0.1", "call GameController GlobalDataSaving.SaveEnergy -4");
         PlayerPrefs.SetInt("exitTime", PlayerPrefs.GetInt("exitTime") - 25);
 
-        new Game(game.folder).Load(3).Play("network off", "run 0.1");
+        new Game(game.folder).Load(3).Play("network off", "run 61");
         Assert.True(Game.Get<Canvas>("NoConnection CANVAS").enabled);
         Assert.Equal(1, Lights());
 

@@ -16,7 +16,7 @@ public class TogglePanel : MonoBehaviour {
     {
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			if (Input.GetKey(KeyCode.Home) || Input.GetKey(KeyCode.Menu)) 
+			if (Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.Menu)) 
 			{
 				Application.Quit ();
 			}

@@ -116,6 +116,8 @@ public class Achievements : MonoBehaviour
                 if (success)
                 {
                     Debug.Log("GPGS successfully authenticated.");
+                    GameObject.Find("Nickname").GetComponent<Text>().enabled = true;
+                    GameObject.Find("GPGS").GetComponent<Image>().enabled = true;
                     GameObject.Find("Nickname").GetComponent<Text>().text = Social.localUser.userName;
                 }
                 else
@@ -175,6 +177,7 @@ public class Achievements : MonoBehaviour
             panel.transform.GetChild(1).GetComponent<Text>().text = titlesRus[id].ToString();
         }
 
+        StopAllCoroutines();
         StartCoroutine(Lerper(false));
     }
 

@@ -79,7 +79,7 @@ public class CameraMovement : MonoBehaviour
                 if ((promPos - prom2Pos).magnitude <= 1) { return; }
 
                 //calculate the offset along the axes between the current and the initial position of the mouse
-                xOffset += transform.rotation.y +
+                xOffset +=
                     (Input.mousePosition.x - startPos.x) * sensivityY ;
                 yOffset += (Input.mousePosition.y - startPos.y) * sensivityX ;
 

@@ -62,12 +62,12 @@ public class AdsController : MonoBehaviour
                     {
                         GameObject.Find("GameController").GetComponent<Achievements>().LoadAchievement(9);
                     }
+                }
                     //GPGS & Single achievement
                     else if (GameObject.Find("Game Controller") && !GameObject.Find("Game Controller").GetComponent<GlobalDataSaving>().ShowAchievements(9))
                     {
                         GameObject.Find("Game Controller").GetComponent<Achievements>().LoadGPGSAchievement("ACHIEVEMENT_ID_9");
                     }
-                }
                 break;
             case ShowResult.Skipped:
                 Debug.Log("The ad was skipped before reaching the end.");

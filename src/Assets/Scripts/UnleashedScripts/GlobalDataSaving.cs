@@ -47,7 +47,7 @@ public class GameOverSaver
         }
     }
 
-    void Awake()
+    public void Awake()
     {
         offset = UnityEngine.Random.Range(-1000, 1000);
         money = money + offset;
@@ -86,6 +86,7 @@ public class GlobalDataSaving : MonoBehaviour
             PlayerPrefs.SetInt("BanSteps", 0);
             PlayerPrefs.SetInt("exitTime", DateTime.Now.Minute + DateTime.Now.Hour * 60);
             PlayerPrefs.SetInt("exitDate", DateTime.Now.DayOfYear * 1440 + DateTime.Now.Year * 1440 * 365);
+            saver.Awake();
             SaveData();
             isWrite = true;
         }
@@ -177,6 +178,7 @@ public class GlobalDataSaving : MonoBehaviour
                 
                 GameObject.Find("NoConnection CANVAS").GetComponent<Canvas>().enabled = true;
                 Debug.LogError("Error! Check internet connection!");
+                yield break;
             }
             else
             {

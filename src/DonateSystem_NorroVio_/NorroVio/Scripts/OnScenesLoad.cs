@@ -53,6 +53,9 @@ public class OnScenesLoad : MonoBehaviour
 
             case 12: level_key = 1;
                 break;
+
+            default: level_key = 1;
+                break;
         }
 
         Debug.Log("Loading level " + gameObject.GetComponent<SaveLevelsStates>().ShowCurrentLevel() + ", scene " + level_key);

@@ -120,17 +120,20 @@ using System.Text;
       public void SaveMaxLevel(int index){
         if(index != 0){
           saver.maxLevel = index;
+          if(index > saver.levels.Length) System.Array.Resize(ref saver.levels, index);
           saver.levels[index-1] = true;
           SaveData();
         }
       }
       public void SaveUnblock(int index){
+        if(index >= saver.levels.Length) System.Array.Resize(ref saver.levels, index + 1);
         saver.levels[index] = true;
         SaveData();
       }
 
 
       public void SaveScore(int index, int score){
+        if(index >= saver.scores.Length) System.Array.Resize(ref saver.scores, index + 1);
         saver.scores[index] = score;
         SaveData();
       }
@@ -146,12 +149,12 @@ using System.Text;
       public bool ShowSafety(int index){
         LoadData();
 
-        return saver.levels[index];
+        return index < saver.levels.Length && saver.levels[index];
       }
       public int ShowScore(int index){
         LoadData();
 
-        return saver.scores[index];
+        return index < saver.scores.Length ? saver.scores[index] : 0;
       }
       
     }
