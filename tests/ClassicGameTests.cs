@@ -1,4 +1,6 @@
+using Action = System.Action<UnityEngine.GameObject, bool>;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -22,6 +24,25 @@ public class ClassicGameTests
         Tap(game, 540, 960);
         game.Play("set Push_control Toggle.isOn true", "call \"Game Controller\" ToolsToggle.Pushing Push_control",
             "press 540 960", "run 0.1", "release", "run 0.02", "exit " + Chosen + " \"Platform (1)\"", "run 0.02");
+    }
+
+    // With the pulled-out block turned a quarter and claimed, and only the side blocks of the rows laid along z free, the
+    // computer takes none and the frames go on; once all but the top are free it takes a middle block and lays it along the turned one.
+    internal static void ComputerWaitsThenLaysAMiddleBlockAlongTheTop(Game game, string commander, string placed, Action onTop)
+    {
+        for (int i = 0; i < 18; i++) game.Play("call \"Game Controller\" " + commander + ".LeftRotate");
+        game.Play("call \"Game Controller\" " + commander + ".Claim");
+        var blocks = GameObject.FindGameObjectsWithTag("Block");
+        var from = blocks.ToDictionary(b => b, b => b.transform.position);
+        foreach (var b in blocks) onTop(b, b.transform.position.z == 250f);
+        Assert.True(Task.Run(() => game.Play("call \"Game Controller\" " + commander + ".Skip", "run 1.1")).Wait(60000));
+        Assert.All(blocks, b => Assert.Equal(from[b], b.transform.position));
+
+        foreach (var b in blocks) onTop(b, b == Game.Find(placed));
+        game.Play("run 1");
+        var taken = blocks.Single(b => b.transform.position.y > Game.Find(placed).transform.position.y + 0.1f);
+        Assert.Equal(new Vector3(250, from[taken].y, 250), from[taken]);
+        Assert.Equal(0f, Quaternion.Angle(Game.Find(placed).transform.rotation, taken.transform.rotation), 1);
     }
 
     static bool Lit(string block) { return Game.Get<MeshRenderer>(block + "/0").enabled; }
@@ -118,6 +139,14 @@ public class ClassicGameTests
         Assert.Equal("Смотри! Кажется, сейчас твой ход!", Game.Get<Text>("Turn").text);
         Tap(game, 540, 960);
         Assert.Contains(GameObject.FindGameObjectsWithTag("Block"), b => b.transform.GetChild(0).GetComponent<MeshRenderer>().enabled);
+    }
+
+    [Fact]
+    public void TheComputerWaitsForAMiddleBlockAndLaysItAlongATurnedTop()
+    {
+        var game = Classic("Eng");
+        PushOutAndPlace(game);
+        ComputerWaitsThenLaysAMiddleBlockAlongTheTop(game, "TotalBlockCommander", Chosen, (b, on) => b.GetComponent<SetBlockOnTop>().isOnTop = on);
     }
 
     [Fact]

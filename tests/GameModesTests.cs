@@ -1,3 +1,4 @@
+using Func = System.Func<UnityEngine.GameObject, bool>;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -39,6 +40,31 @@ public class GameModesTests
     }
 
     [Fact]
+    public void TheTimeLimitComputerWaitsForAMiddleBlockAndLaysItAlongATurnedTop()
+    {
+        var game = Mode(6, "Eng");
+        game.Play("exit JengaBlock_1(Clone)#10 \"Platform (1)\"", "run 0.02");
+        ClassicGameTests.ComputerWaitsThenLaysAMiddleBlockAlongTheTop(game, "TotalBlockCommander_TimeLimit", "JengaBlock_1(Clone)#10",
+            (b, on) => b.GetComponent<SetBlockOnTop_TimeLimit>().isOnTop = on);
+    }
+
+    [Fact]
+    public void WhileABlockIsSetTheOthersAreLockedUntilItLands()
+    {
+        foreach (var (scene, commander, wait) in new[] { (7, "TotalBlockCommander_NesessaryBlocks", "run 5.1"), (8, "TotalBlockCommander_LocalMult", "run 11.1") })
+        {
+            var game = Mode(scene, "Eng");
+            var blocks = GameObject.FindGameObjectsWithTag("Block");
+            Func unlocked = scene == 7 ? b => b.GetComponent<SetBlockOnTop_NesessaryBlocks>().enabled : b => b.GetComponent<SetBlockOnTop_LocalMult>().enabled;
+            game.Play(wait, "exit JengaBlock_1(Clone)#10 \"Platform (1)\"", "run 0.02");
+            Assert.All(blocks, b => Assert.Equal(b == blocks[10], unlocked(b)));
+            Play(game, Place(10, commander).Substring(Place(10, commander).IndexOf("call")));
+            game.Play(wait);
+            Assert.All(blocks, b => Assert.True(unlocked(b)));
+        }
+    }
+
+    [Fact]
     public void NecessaryBlocksCountDownOnlyForTheLitOnesAndWinAtZero()
     {
         Random.InitState(5);
@@ -64,6 +90,10 @@ public class GameModesTests
         Assert.Equal("0", Game.Get<Text>("LeftBlocks/0").text);
         Assert.True(Game.Get<Canvas>("Victory CANVAS").enabled);
         game.Play("call \"Main Camera\" WinOrLose.ResetParameters_NesessaryBlocks");
+
+        Random.InitState(1);
+        Mode(7, "Eng");
+        Assert.True(GameObject.FindGameObjectsWithTag("Block")[0].transform.GetChild(0).GetComponent<MeshRenderer>().enabled);
     }
 
     [Fact]

@@ -113,6 +113,12 @@ public class TutorialTests
 
         game = Tutorial("Rus");
         ToTheGame(game);
+        game.Play("run 0.1", "exit JengaBlock_Tutorial(Clone)#14 \"Platform (1)\"", "run 0.02");
+        ClassicGameTests.ComputerWaitsThenLaysAMiddleBlockAlongTheTop(game, "TotalBlockCommanderED", "JengaBlock_Tutorial(Clone)#14",
+            (b, on) => b.GetComponent<SetBlockOnTopED>().isOnTop = on);
+
+        game = Tutorial("Rus");
+        ToTheGame(game);
         game.Play("trigger Platform JengaBlock_Tutorial(Clone)#3");
         Assert.True(Game.Get<Canvas>("Defeat CANVAS").enabled);
         Assert.Equal("Ха, ты ни за что не выиграешь у меня) Удачи в следующий раз!", Line);

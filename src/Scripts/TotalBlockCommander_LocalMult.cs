@@ -91,6 +91,8 @@ public class TotalBlockCommander_LocalMult : MonoBehaviour
 			{
 				blocks = GameObject.FindGameObjectsWithTag("Block");
 				highestBlock = blocks[blocks.Length - 1];
+				foreach (var bl in blocks)
+					if (bl.transform.position.y > highestBlock.transform.position.y) highestBlock = bl;
 				generated = false;
 			}
 
@@ -148,9 +150,10 @@ public class TotalBlockCommander_LocalMult : MonoBehaviour
 						{
 							bl.GetComponent<SetBlockOnTop_LocalMult>().enabled = false; // Дисэйблинг всех скриптоы кроме текущего
 						}
-						else
+						else if (!settedBlock.GetComponent<SetBlockOnTop_LocalMult>().thisSetting)
 						{
 							foreach (var r in blocks) r.GetComponent<SetBlockOnTop_LocalMult>().enabled = true; // Если блок больше не current, то все скрипты включаются
+							break;
 						}
 					}
 				}

@@ -34,6 +34,7 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 	private Vector3 startPos, promPos, prom2Pos;
 	protected static GameObject[] blocks;
 	protected static bool isTimeLimited = true;
+	IEnumerator limiter;
 
 	void Awake() {
 		turn = 0;
@@ -47,6 +48,7 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 		waiting = false;
 		isGameOver = false;
 		isSkipped = false;
+		isTimeLimited = true;
 		GameObject.Find ("BuildCenter").GetComponent<CameraMovement> ().gameOver = false;
 		GameObject.Find ("BuildCenter").GetComponent<CameraMovement> ().isSlider = false;
 		GameObject.Find ("BuildCenter").GetComponent<CameraMovement> ().isTranslate = false;
@@ -61,7 +63,7 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 	}
 
 	void Start() { 
-		StartCoroutine (TimeLimiter ());
+		StartCoroutine (limiter = TimeLimiter ());
 	}
 
 	void Update() {
@@ -71,6 +73,8 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 			if(generated) {
 				blocks = GameObject.FindGameObjectsWithTag("Block");
 				highestBlock = blocks[blocks.Length - 1];
+				foreach(var block in blocks)
+					if(block.transform.position.y > highestBlock.transform.position.y) highestBlock = block;
 				generated = false;
 			}
 			if(isGameOver) {
@@ -90,7 +94,7 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 			if(AI && waiting && !isGameOver) {
 				for(int i = 0; i < blocks.Length; i++) {
 					if(blocks[i].gameObject.GetComponent<Rigidbody>().isKinematic) {
-						Quaternion highestRot = Quaternion.Euler(90, highestBlock.transform.rotation.y, highestBlock.transform.rotation.z + 90);
+						Quaternion highestRot = highestBlock.transform.rotation * Quaternion.Euler(0, 0, 90);
 						blocks[i].transform.rotation = highestRot;
 						blocks[i].gameObject.GetComponent<Rigidbody>().isKinematic = false;
 						StopAllCoroutines();
@@ -121,7 +125,7 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 									otherBlock.GetComponent<SetBlockOnTop>().enabled = false;
 									otherBlock.GetComponent<SetBlockOnTop_TimeLimit>().enabled = false;
 								}
-								else {
+								else if(!settedBlock.GetComponent<SetBlockOnTop_TimeLimit>().thisSetting) {
 									foreach(var block in blocks) {
 										block.GetComponent<SetBlockOnTop>().enabled = true;
 										block.GetComponent<SetBlockOnTop_TimeLimit>().enabled = true;
@@ -251,7 +255,7 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 		settedBlock.GetComponent<Rigidbody>().isKinematic = false;
 		GameObject.Find("BlockTranslate CANVAS").GetComponent<Canvas>().enabled = !GameObject.Find("BlockTranslate CANVAS").GetComponent<Canvas>().enabled;
 		waiting = true;
-		StopCoroutine(TimeLimiter());
+		StopCoroutine(limiter);
 		isTimeLimited = false;
 		GameObject.Find("TimeLimiter").GetComponent<Text>().enabled = false;
 		GameObject.Find("TimeLimiter").transform.GetChild(0).gameObject.GetComponent<Text>().enabled = false;
@@ -264,11 +268,14 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 		if(!isGameOver) {
 			GameObject platform = GameObject.Find ("Platform (1)");
 			float highestblock = highestBlock.transform.position.y;
+			// the highest block's turn about z, -360 to 0, as the tower sets it: at x = 90 its yaw is the same turn, folded in here
+			float highestZ = (Quaternion.Euler(-90, 0, 0) * highestBlock.transform.rotation).eulerAngles.z - 360f;
 			GameObject RandBlock;
+			int tries = 0;
 			while(true) {
-				int i = (int)UnityEngine.Random.Range(0f, blocks.Length - 1);
+				int i = UnityEngine.Random.Range(0, blocks.Length);
 				RandBlock = blocks[i];
-				if((RandBlock.transform.position.y - platform.transform.position.y) / 0.31f % 2f == 0f) {
+				if((int)((RandBlock.transform.position.y - platform.transform.position.y) / 0.31f) % 2 == 0) {
 					if(RandBlock.transform.position.z > 249.5f) {
 						if(RandBlock.transform.position.z < 250.5f && !RandBlock.gameObject.GetComponent<SetBlockOnTop_TimeLimit>().isOnTop) {
 							break;
@@ -280,6 +287,7 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 						break;
 					}   
 				}  
+				if(++tries % blocks.Length == 0) yield return null;
 			}
 			int tool = (int)UnityEngine.Random.Range (0f, 2f);
 
@@ -309,8 +317,8 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 						highestObj = highestRow[i];
 					}
 				}
-				if(highestBlock.transform.rotation.z > -300 && highestBlock.transform.rotation.z < -240) {
-					rot = Quaternion.Euler (90, highestBlock.transform.rotation.y, -270);
+				if(highestZ > -300 && highestZ < -240) {
+					rot = Quaternion.Euler (90, 0, -270);
 					if(highestObj.transform.position.z > 250.31f) {
 						position = new Vector3(250f, highestblock + 0.31f, UnityEngine.Random.Range(249.3f, 249.69f));
 					}
@@ -319,7 +327,7 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 					}
 					else {
 						int j = UnityEngine.Random.Range(0, 2);
-						if(j <= 1) {
+						if(j < 1) {
 							position = new Vector3(250f, highestblock + 0.31f, 249.3f);
 						}
 						else {
@@ -328,7 +336,7 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 					}
 				}
 				else {
-					rot = Quaternion.Euler (90, highestBlock.transform.rotation.y, -180);
+					rot = Quaternion.Euler (90, 0, -180);
 					if(highestObj.transform.position.x > 250.31f) {
 						position = new Vector3(UnityEngine.Random.Range(249.3f, 249.69f), highestblock + 0.31f, 250f);
 					}
@@ -337,7 +345,7 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 					}
 					else {
 						int j = UnityEngine.Random.Range(0, 2);
-						if(j <= 1) {
+						if(j < 1) {
 							position = new Vector3(249.3f, highestblock + 0.31f, 250f);
 						}
 						else {
@@ -361,8 +369,8 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 						break;
 					}
 				}
-				if(highestBlock.transform.rotation.z > -300 && highestBlock.transform.rotation.z < -240) {
-					rot = Quaternion.Euler (90, highestBlock.transform.rotation.y, -270);
+				if(highestZ > -300 && highestZ < -240) {
+					rot = Quaternion.Euler (90, 0, -270);
 					if(highestObj1.transform.position.z > 250.31f) {
 						if(highestObj2.transform.position.z < 249.69f) {
 							position = new Vector3(250f, highestblock + 0.31f, UnityEngine.Random.Range(249.69f, 250.31f));
@@ -387,7 +395,7 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 					}
 				}
 				else {
-					rot = Quaternion.Euler (90, highestBlock.transform.rotation.y, -180);
+					rot = Quaternion.Euler (90, 0, -180);
 					if(highestObj1.transform.position.x > 250.31f) {
 						if(highestObj2.transform.position.x < 249.69f) {
 							position = new Vector3(UnityEngine.Random.Range(249.69f, 250.31f), highestblock + 0.31f, 250f);
@@ -414,11 +422,11 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 			}
 			else {
 				position = new Vector3(UnityEngine.Random.Range(249.3f, 250.7f), highestblock + 0.31f, UnityEngine.Random.Range(249.8f, 250.1f));
-				if(highestBlock.transform.rotation.z > -300 && highestBlock.transform.rotation.z < -240) {
-					rot = Quaternion.Euler (90, highestBlock.transform.rotation.y, -180);
+				if(highestZ > -300 && highestZ < -240) {
+					rot = Quaternion.Euler (90, 0, -180);
 				}
 				else {
-					rot = Quaternion.Euler (90, highestBlock.transform.rotation.y, -270);
+					rot = Quaternion.Euler (90, 0, -270);
 				}
 			}
 			iterator = 0;
@@ -520,7 +528,7 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 				GameObject.Find("Turn").GetComponent<Text>().text = "Смотри! Кажется, сейчас твой ход!";
 			}
 			isTimeLimited = true;
-			StartCoroutine(TimeLimiter());
+			StartCoroutine(limiter = TimeLimiter());
 		}
 	}
 

@@ -55,6 +55,8 @@ public class TotalBlockCommander : MonoBehaviour
             {
                 blocks = GameObject.FindGameObjectsWithTag("Block");
                 highestBlock = blocks[blocks.Length - 1];
+                foreach (GameObject b in blocks)
+                    if (b.transform.position.y > highestBlock.transform.position.y) highestBlock = b;
                 generated = false;
             }
             if (isGameOver)
@@ -81,7 +83,7 @@ public class TotalBlockCommander : MonoBehaviour
                 {
                     if (blocks[i].gameObject.GetComponent<Rigidbody>().isKinematic)
                     {
-                        Quaternion rot = Quaternion.Euler(90, highestBlock.transform.rotation.y, highestBlock.transform.rotation.z + 90);
+                        Quaternion rot = highestBlock.transform.rotation * Quaternion.Euler(0, 0, 90);
                         blocks[i].transform.rotation = rot;
                         blocks[i].gameObject.GetComponent<Rigidbody>().isKinematic = false;
                         StopAllCoroutines();
@@ -118,12 +120,13 @@ public class TotalBlockCommander : MonoBehaviour
                         {
                             k.GetComponent<SetBlockOnTop>().enabled = false;
                         }
-                        else
+                        else if (!settedBlock.GetComponent<SetBlockOnTop>().thisSetting)
                         {
                             foreach (GameObject l in blocks)
                             {
                                 l.GetComponent<SetBlockOnTop>().enabled = true;
                             }
+                            break;
                         }
                     }
                 }
@@ -296,15 +299,19 @@ public class TotalBlockCommander : MonoBehaviour
         {
             GameObject platform = GameObject.Find("Platform (1)");
             float highestblock = highestBlock.transform.position.y;
+            // the highest block's turn about z, -360 to 0, as the tower sets it: at x = 90 its yaw is the same turn, folded in here
+            float highestZ = (Quaternion.Euler(-90, 0, 0) * highestBlock.transform.rotation).eulerAngles.z - 360f;
             GameObject RandBlock;
+            int tries = 0;
             do
             {
-                int gen_b = (int)Random.Range(0f, blocks.Length - 1);
+                if (++tries % blocks.Length == 0) yield return null;
+                int gen_b = Random.Range(0, blocks.Length);
                 RandBlock = blocks[gen_b];
-            } while ((((RandBlock.transform.position.y - platform.transform.position.y) / 0.31f) % 2 == 0
+            } while (((int)((RandBlock.transform.position.y - platform.transform.position.y) / 0.31f) % 2 == 0
                     && (RandBlock.transform.position.z <= 249.5f || RandBlock.transform.position.z >= 250.5f
                         || RandBlock.gameObject.GetComponent<SetBlockOnTop>().isOnTop)
-                    || (((RandBlock.transform.position.y - platform.transform.position.y) / 0.31f) % 2 != 0
+                    || ((int)((RandBlock.transform.position.y - platform.transform.position.y) / 0.31f) % 2 != 0
                     && (RandBlock.transform.position.x <= 249.5f || RandBlock.transform.position.x >= 250.5f)
                         || RandBlock.gameObject.GetComponent<SetBlockOnTop>().isOnTop)));
 
@@ -341,9 +348,9 @@ public class TotalBlockCommander : MonoBehaviour
                         not_random = highestRow[i];
                     }
                 }
-                if (highestBlock.transform.rotation.z > -300f && highestBlock.transform.rotation.z < -240f)
+                if (highestZ > -300f && highestZ < -240f)
                 {
-                    rot = Quaternion.Euler(90, highestBlock.transform.rotation.y, -270);
+                    rot = Quaternion.Euler(90, 0, -270);
                     if (not_random.transform.position.z > 250.31f)
                     {
                         position = new Vector3(250, highestblock + 0.31f, Random.Range(249.3f, 249.69f));
@@ -366,7 +373,7 @@ public class TotalBlockCommander : MonoBehaviour
                 }
                 else
                 {
-                    rot = Quaternion.Euler(90, highestBlock.transform.rotation.y, -180);
+                    rot = Quaternion.Euler(90, 0, -180);
                     if (not_random.transform.position.x > 250.31f)
                     {
                         position = new Vector3(Random.Range(249.3f, 249.69f), highestblock + 0.31f, 250);
@@ -409,9 +416,9 @@ public class TotalBlockCommander : MonoBehaviour
                         break;
                     }
                 }
-                 if (highestBlock.transform.rotation.z > -300f && highestBlock.transform.rotation.z < -240f)
+                 if (highestZ > -300f && highestZ < -240f)
                 {
-                    rot = Quaternion.Euler(90, highestBlock.transform.rotation.y, -270);
+                    rot = Quaternion.Euler(90, 0, -270);
                     if (left.transform.position.z > 250.31f)
                     {
                         if (right.transform.position.z < 249.69f)
@@ -445,7 +452,7 @@ public class TotalBlockCommander : MonoBehaviour
                 } 
                 else
                 {
-                    rot = Quaternion.Euler(90, highestBlock.transform.rotation.y, -180);
+                    rot = Quaternion.Euler(90, 0, -180);
                     if (left.transform.position.x > 250.31f)
                     {
                         if (right.transform.position.x < 249.69f)
@@ -481,13 +488,13 @@ public class TotalBlockCommander : MonoBehaviour
             else
             {
                 position = new Vector3(Random.Range(249.3f, 250.7f), highestblock + 0.31f, Random.Range(249.8f, 250.1f));
-                if (highestBlock.transform.rotation.z > -300 && highestBlock.transform.rotation.z < -240f)
+                if (highestZ > -300 && highestZ < -240f)
                 {
-                    rot = Quaternion.Euler(90, highestBlock.transform.rotation.y, -180);
+                    rot = Quaternion.Euler(90, 0, -180);
                 }
                 else
                 {
-                    rot = Quaternion.Euler(90, highestBlock.transform.rotation.y, -270);
+                    rot = Quaternion.Euler(90, 0, -270);
                 }
             }
             iterator = 0;

@@ -106,7 +106,7 @@ public class TotalBlockCommanderED : MonoBehaviour {
                 if(blocks[i].gameObject.GetComponent<Rigidbody>().isKinematic)
                 {
 
-                    Quaternion rot = Quaternion.Euler(90f, highestBlock.transform.rotation.y, highestBlock.transform.rotation.z + 90f);
+                    Quaternion rot = highestBlock.transform.rotation * Quaternion.Euler(0f, 0f, 90f);
                     blocks[i].transform.rotation = rot;
                     blocks[i].gameObject.GetComponent<Rigidbody>().isKinematic = false;
                     StopAllCoroutines();
@@ -145,7 +145,7 @@ public class TotalBlockCommanderED : MonoBehaviour {
                 if(block != settedBlock)
                 {
                         block.GetComponent<SetBlockOnTopED>().enabled = false;
-                } else { foreach (GameObject bl in blocks) { bl.GetComponent<SetBlockOnTopED>().enabled = true; } }
+                } else if (!settedBlock.GetComponent<SetBlockOnTopED>().thisSetting) { foreach (GameObject bl in blocks) { bl.GetComponent<SetBlockOnTopED>().enabled = true; } break; }
                     
             } 
             }
@@ -351,14 +351,17 @@ public class TotalBlockCommanderED : MonoBehaviour {
         {
             GameObject platform = GameObject.Find("Platform (1)");
             float highestblock = highestBlock.transform.position.y;
+            // the highest block's turn about z, -360 to 0, as the tower sets it: at x = 90 its yaw is the same turn, folded in here
+            float highestZ = (Quaternion.Euler(-90f, 0f, 0f) * highestBlock.transform.rotation).eulerAngles.z - 360f;
 
             GameObject RandBlock;
+            int tries = 0;
 
             while (true)
             {
-                int rand = (int)Random.Range(0f, blocks.Length - 1);
+                int rand = Random.Range(0, blocks.Length);
                 RandBlock = blocks[rand];
-                if ((RandBlock.transform.position.y - platform.transform.position.y) / 0.31f % 2 == 0)
+                if ((int)((RandBlock.transform.position.y - platform.transform.position.y) / 0.31f) % 2 == 0)
                 {
                     if (RandBlock.transform.position.z > 249.5f)
                     {
@@ -379,6 +382,7 @@ public class TotalBlockCommanderED : MonoBehaviour {
                     }
 
                 }
+                if (++tries % blocks.Length == 0) yield return null;
             }
 
 
@@ -428,11 +432,11 @@ public class TotalBlockCommanderED : MonoBehaviour {
 
 
                 //rotation
-                if (highestBlock.transform.rotation.z > -300f)
+                if (highestZ > -300f)
                 {
-                    if (highestBlock.transform.rotation.z < -240)
+                    if (highestZ < -240)
                     {
-                        rot = Quaternion.Euler(90f, highestBlock.transform.rotation.y, -270);                        
+                        rot = Quaternion.Euler(90f, 0f, -270);                        
                         if (tempBlock.transform.position.z > 250.31f)
                         {
                             position = new Vector3(250, highestblock + 0.31f, Random.Range(249.3f, 249.69f));
@@ -445,7 +449,7 @@ public class TotalBlockCommanderED : MonoBehaviour {
                         else
                         {
                             int rand = Random.Range(0, 2);
-                            if (rand <= 1)
+                            if (rand < 1)
                             {
                                 position = new Vector3(250, highestblock + 0.31f, 249.3f);
                             }
@@ -455,7 +459,7 @@ public class TotalBlockCommanderED : MonoBehaviour {
                     }
                     else
                     {
-                        rot = Quaternion.Euler(90f, highestBlock.transform.rotation.y, -180);
+                        rot = Quaternion.Euler(90f, 0f, -180);
                         if (tempBlock.transform.position.x > 250.31f)
                         {
                             position = new Vector3(Random.Range(249.3f, 249.69f), highestblock + 0.31f, 250);
@@ -467,7 +471,7 @@ public class TotalBlockCommanderED : MonoBehaviour {
                         else
                         {
                             int rand = Random.Range(0, 2);
-                            if (rand <= 1)
+                            if (rand < 1)
                             {
                                 position = new Vector3(249.3f, highestblock + 0.31f, 250);
                             }
@@ -477,7 +481,7 @@ public class TotalBlockCommanderED : MonoBehaviour {
                 }
                 else
                 {
-                    rot = Quaternion.Euler(90f, highestBlock.transform.rotation.y, -180);
+                    rot = Quaternion.Euler(90f, 0f, -180);
                     if (tempBlock.transform.position.x > 250.31f)
                     {
                         position = new Vector3(Random.Range(249.3f, 249.69f), highestblock + 0.31f, 250);
@@ -489,7 +493,7 @@ public class TotalBlockCommanderED : MonoBehaviour {
                     else
                     {
                         int rand = Random.Range(0, 2);
-                        if (rand <= 1)
+                        if (rand < 1)
                         {
                             position = new Vector3(249.3f, highestblock + 0.31f, 250);
                         }
@@ -526,11 +530,11 @@ public class TotalBlockCommanderED : MonoBehaviour {
                     }
                 }
 
-                if (highestBlock.transform.rotation.z > -300f)
+                if (highestZ > -300f)
                 {
-                    if (highestBlock.transform.rotation.z < -240)
+                    if (highestZ < -240)
                     {
-                        rot = Quaternion.Euler(90f, highestBlock.transform.rotation.y, -270);
+                        rot = Quaternion.Euler(90f, 0f, -270);
 
                         if (firstTemp.transform.position.z > 250.31f)
                         {
@@ -573,7 +577,7 @@ public class TotalBlockCommanderED : MonoBehaviour {
                     else
                     {
          
-                        rot = Quaternion.Euler(90f, highestBlock.transform.rotation.y, -180);
+                        rot = Quaternion.Euler(90f, 0f, -180);
                         if (firstTemp.transform.position.x > 250.31f)
                         {
                             if (secondTemp.transform.position.x < 249.69f)
@@ -617,7 +621,7 @@ public class TotalBlockCommanderED : MonoBehaviour {
                 else
                 {
 
-                    rot = Quaternion.Euler(90f, highestBlock.transform.rotation.y, -180);
+                    rot = Quaternion.Euler(90f, 0f, -180);
                     if (firstTemp.transform.position.x > 250.31f)
                     {
                         if (secondTemp.transform.position.x < 249.69f)
@@ -664,20 +668,20 @@ public class TotalBlockCommanderED : MonoBehaviour {
                 position = new Vector3(Random.Range(249.3f, 250.7f), highestblock + 0.31f, Random.Range(249.8f, 250.1f));
 
 
-                if (highestBlock.transform.rotation.z > -300f)
+                if (highestZ > -300f)
                 {
-                    if (highestBlock.transform.rotation.z < -240)
+                    if (highestZ < -240)
                     {
-                        rot = Quaternion.Euler(90f, highestBlock.transform.rotation.y, -180);
+                        rot = Quaternion.Euler(90f, 0f, -180);
                     }
                     else
                     {
-                        rot = Quaternion.Euler(90f, highestBlock.transform.rotation.y, -270);
+                        rot = Quaternion.Euler(90f, 0f, -270);
                     }
                 }
                 else
                 {
-                    rot = Quaternion.Euler(90f, highestBlock.transform.rotation.y, -270);
+                    rot = Quaternion.Euler(90f, 0f, -270);
                 }
             }
 

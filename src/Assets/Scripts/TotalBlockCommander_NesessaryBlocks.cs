@@ -41,7 +41,7 @@ public class TotalBlockCommander_NesessaryBlocks : MonoBehaviour
 
     protected static GameObject[] blocks = new GameObject[54];
 
-    int[] nesessaryBlocks = new int[6], completeBlocks = new int[6];
+    int[] nesessaryBlocks = new int[6], completeBlocks = { -1, -1, -1, -1, -1, -1 };
 
     private Vector3 startPos, promPos, prom2Pos;
     
@@ -55,6 +55,7 @@ public class TotalBlockCommander_NesessaryBlocks : MonoBehaviour
         isSetting = false;
         isSetLang = false;
         isGameOver = false;
+        countBlocks = 6;
         GameObject.Find("BuildCenter").GetComponent<CameraMovement>().gameOver = false;
         GameObject.Find("BuildCenter").GetComponent<CameraMovement>().isSlider = false;
         settedBlock = null;
@@ -80,6 +81,8 @@ public class TotalBlockCommander_NesessaryBlocks : MonoBehaviour
             {            
                 blocks = GameObject.FindGameObjectsWithTag("Block");
                 highestBlock = blocks[blocks.Length - 1];
+                foreach (GameObject obj in blocks)
+                    if (obj.transform.position.y > highestBlock.transform.position.y) highestBlock = obj;
                 Debug.Log(highestBlock);
                 nesessaryBlocks[0] = (int)UnityEngine.Random.Range(0f, 9f);
                 nesessaryBlocks[1] = (int)UnityEngine.Random.Range(9f, 18f);
@@ -133,12 +136,13 @@ public class TotalBlockCommander_NesessaryBlocks : MonoBehaviour
                         {
                             obj.GetComponent<SetBlockOnTop_NesessaryBlocks>().enabled = false;
                         }
-                        else
+                        else if (!settedBlock.GetComponent<SetBlockOnTop_NesessaryBlocks>().thisSetting)
                         {
                             foreach (GameObject Obj in blocks)
                             {
                                 Obj.GetComponent<SetBlockOnTop_NesessaryBlocks>().enabled = true;
                             }
+                            break;
                         }
                     }
                 }
