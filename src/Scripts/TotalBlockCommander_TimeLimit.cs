@@ -268,7 +268,7 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 		if(!isGameOver) {
 			GameObject platform = GameObject.Find ("Platform (1)");
 			float highestblock = highestBlock.transform.position.y;
-			// the highest block's turn about z, -360 to 0, as the tower sets it: at x = 90 its yaw is the same turn, folded in here
+			// the highest block's z angle, -360 to 0, as GenerateBlocks gives it (-180, -270); at x = 90 a yaw is the same turn, so it counts here and the yaw given below is 0
 			float highestZ = (Quaternion.Euler(-90, 0, 0) * highestBlock.transform.rotation).eulerAngles.z - 360f;
 			GameObject RandBlock;
 			int tries = 0;

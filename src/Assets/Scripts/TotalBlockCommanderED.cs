@@ -351,7 +351,7 @@ public class TotalBlockCommanderED : MonoBehaviour {
         {
             GameObject platform = GameObject.Find("Platform (1)");
             float highestblock = highestBlock.transform.position.y;
-            // the highest block's turn about z, -360 to 0, as the tower sets it: at x = 90 its yaw is the same turn, folded in here
+            // the highest block's z angle, -360 to 0, as GenerateBlocks gives it (-180, -270); at x = 90 a yaw is the same turn, so it counts here and the yaw given below is 0
             float highestZ = (Quaternion.Euler(-90f, 0f, 0f) * highestBlock.transform.rotation).eulerAngles.z - 360f;
 
             GameObject RandBlock;
