@@ -58,8 +58,7 @@ public class GameModesTests
             Func unlocked = scene == 7 ? b => b.GetComponent<SetBlockOnTop_NesessaryBlocks>().enabled : b => b.GetComponent<SetBlockOnTop_LocalMult>().enabled;
             game.Play(wait, "exit JengaBlock_1(Clone)#10 \"Platform (1)\"", "run 0.02");
             Assert.All(blocks, b => Assert.Equal(b == blocks[10], unlocked(b)));
-            Play(game, Place(10, commander).Substring(Place(10, commander).IndexOf("call")));
-            game.Play(wait);
+            game.Play("call \"Game Controller\" " + commander + ".Claim", "trigger JengaBlock_1(Clone)#10 JengaBlock_1(Clone)#53", wait);
             Assert.All(blocks, b => Assert.True(unlocked(b)));
         }
     }
