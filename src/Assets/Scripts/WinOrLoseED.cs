@@ -6,9 +6,9 @@ public class WinOrLoseED : TotalBlockCommanderED
 {
     public void GameOver(bool win)
     {
-        Canvas leaderboardCanvas = GameObject.Find("Victory CANVAS").GetComponent<Canvas>();
+        Canvas victoryCanvas = GameObject.Find("Victory CANVAS").GetComponent<Canvas>();
         Canvas gameOverCanvas = GameObject.Find("Defeat CANVAS").GetComponent<Canvas>();
-        if (!(leaderboardCanvas.enabled || gameOverCanvas.enabled))
+        if (!(victoryCanvas.enabled || gameOverCanvas.enabled))
         {
             AudioListener.volume = 0.4f;
             GameObject.Find("Waiter").GetComponent<Text>().enabled = false;
@@ -26,19 +26,19 @@ public class WinOrLoseED : TotalBlockCommanderED
             GameObject.Find("Pull_control").transform.GetChild(0).gameObject.GetComponent<Image>().enabled = false;
             GameObject.Find("Rotate_control").transform.GetChild(0).gameObject.GetComponent<Image>().enabled = false;
             isGameOver = true;
-            string asd = GameObject.Find("Game Controller").GetComponent<GlobalDataSaving>().ShowLang();
+            string lang = GameObject.Find("Game Controller").GetComponent<GlobalDataSaving>().ShowLang();
             GameObject.Find("Dialog Window").GetComponent<Image>().enabled = true;
             GameObject.Find("Dialog Window").transform.GetChild(0).GetComponent<Text>().enabled = true;
             if (win)
             {
-                leaderboardCanvas.enabled = true;
+                victoryCanvas.enabled = true;
                 GameObject.Find("Game Controller").GetComponent<GlobalDataSaving>().SaveMoney(turn * blockPrice);
-                if (asd == "Eng")
+                if (lang == "Eng")
                 {
                     GameObject.Find("Dialog Window").transform.GetChild(0).gameObject.GetComponent<Text>().text =
                         "Wow, you've really beat me! Good luck!)";
                 }
-                else if (asd == "Rus")
+                else if (lang == "Rus")
                 {
                     GameObject.Find("Dialog Window").transform.GetChild(0).gameObject.GetComponent<Text>().text =
                         "Вау, ты действительно выиграл! Удачи!)";
@@ -48,12 +48,12 @@ public class WinOrLoseED : TotalBlockCommanderED
             {
                 gameOverCanvas.enabled = true;
                 GameObject.Find("Game Controller").GetComponent<GlobalDataSaving>().SaveMoney((turn * blockPrice) / 100 * coefficient);
-                if (asd == "Eng")
+                if (lang == "Eng")
                 {
                     GameObject.Find("Dialog Window").transform.GetChild(0).gameObject.GetComponent<Text>().text =
                         "Hah, you'll never beat me) Good luck next time!";
                 }
-                else if (asd == "Rus")
+                else if (lang == "Rus")
                 {
                     GameObject.Find("Dialog Window").transform.GetChild(0).gameObject.GetComponent<Text>().text =
                         "Ха, ты ни за что не выиграешь у меня) Удачи в следующий раз!";
