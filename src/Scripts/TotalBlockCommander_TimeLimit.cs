@@ -267,7 +267,7 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 	{
 		if(!isGameOver) {
 			GameObject platform = GameObject.Find ("Platform (1)");
-			float highestblock = highestBlock.transform.position.y;
+			float highestY = highestBlock.transform.position.y;
 			// the highest block's z angle, -360 to 0, as GenerateBlocks gives it (-180, -270); at x = 90 a yaw is the same turn, so it counts here and the yaw given below is 0
 			float highestZ = (Quaternion.Euler(-90, 0, 0) * highestBlock.transform.rotation).eulerAngles.z - 360f;
 			GameObject RandBlock;
@@ -304,7 +304,7 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 			int iterator = 0;
 			for(int i = 0; i < blocks.Length; i++) {
 				if(blocks[i].gameObject.GetComponent<SetBlockOnTop_TimeLimit>().isOnTop) {
-					if(blocks[i].transform.position.y > highestblock - 0.25f) {
+					if(blocks[i].transform.position.y > highestY - 0.25f) {
 						highestRow[iterator++] = blocks[i];
 					}
 				}
@@ -320,36 +320,36 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 				if(highestZ > -300 && highestZ < -240) {
 					rot = Quaternion.Euler (90, 0, -270);
 					if(highestObj.transform.position.z > 250.31f) {
-						position = new Vector3(250f, highestblock + 0.31f, UnityEngine.Random.Range(249.3f, 249.69f));
+						position = new Vector3(250f, highestY + 0.31f, UnityEngine.Random.Range(249.3f, 249.69f));
 					}
 					else if(highestObj.transform.position.z < 249.69f) {
-						position = new Vector3(250f, highestblock + 0.31f, UnityEngine.Random.Range(250.31f, 250.7f));
+						position = new Vector3(250f, highestY + 0.31f, UnityEngine.Random.Range(250.31f, 250.7f));
 					}
 					else {
 						int j = UnityEngine.Random.Range(0, 2);
 						if(j < 1) {
-							position = new Vector3(250f, highestblock + 0.31f, 249.3f);
+							position = new Vector3(250f, highestY + 0.31f, 249.3f);
 						}
 						else {
-							position = new Vector3(250f, highestblock + 0.31f, 250.7f);
+							position = new Vector3(250f, highestY + 0.31f, 250.7f);
 						}
 					}
 				}
 				else {
 					rot = Quaternion.Euler (90, 0, -180);
 					if(highestObj.transform.position.x > 250.31f) {
-						position = new Vector3(UnityEngine.Random.Range(249.3f, 249.69f), highestblock + 0.31f, 250f);
+						position = new Vector3(UnityEngine.Random.Range(249.3f, 249.69f), highestY + 0.31f, 250f);
 					}
 					else if(highestObj.transform.position.x < 249.69f) {
-						position = new Vector3(UnityEngine.Random.Range(250.31f, 250.7f), highestblock + 0.31f, 250f);
+						position = new Vector3(UnityEngine.Random.Range(250.31f, 250.7f), highestY + 0.31f, 250f);
 					}
 					else {
 						int j = UnityEngine.Random.Range(0, 2);
 						if(j < 1) {
-							position = new Vector3(249.3f, highestblock + 0.31f, 250f);
+							position = new Vector3(249.3f, highestY + 0.31f, 250f);
 						}
 						else {
-							position = new Vector3(250.7f, highestblock + 0.31f, 250f);
+							position = new Vector3(250.7f, highestY + 0.31f, 250f);
 						}
 					}
 				}
@@ -373,55 +373,55 @@ public class TotalBlockCommander_TimeLimit : MonoBehaviour {
 					rot = Quaternion.Euler (90, 0, -270);
 					if(highestObj1.transform.position.z > 250.31f) {
 						if(highestObj2.transform.position.z < 249.69f) {
-							position = new Vector3(250f, highestblock + 0.31f, UnityEngine.Random.Range(249.69f, 250.31f));
+							position = new Vector3(250f, highestY + 0.31f, UnityEngine.Random.Range(249.69f, 250.31f));
 						}
 						else if(highestObj2.transform.position.z > 249.69f) {
-							position = new Vector3(250f, highestblock + 0.31f, UnityEngine.Random.Range(249.3f, 249.69f));
+							position = new Vector3(250f, highestY + 0.31f, UnityEngine.Random.Range(249.3f, 249.69f));
 						}
 					}
 					else if(highestObj1.transform.position.z < 249.69f) {
 						if(highestObj2.transform.position.z > 250.31f) {
-							position = new Vector3(250f, highestblock + 0.31f, UnityEngine.Random.Range(249.69f, 250.31f));
+							position = new Vector3(250f, highestY + 0.31f, UnityEngine.Random.Range(249.69f, 250.31f));
 						}
 						else if(highestObj2.transform.position.z < 250.31f) {
-							position = new Vector3(250f, highestblock + 0.31f, UnityEngine.Random.Range(250.31f, 250.7f));
+							position = new Vector3(250f, highestY + 0.31f, UnityEngine.Random.Range(250.31f, 250.7f));
 						}
 					}
 					else if(highestObj2.transform.position.z < 249.69f) {
-						position = new Vector3(250f, highestblock + 0.31f, 250.7f);
+						position = new Vector3(250f, highestY + 0.31f, 250.7f);
 					}
 					else if(highestObj2.transform.position.z > 250.31f) {
-						position = new Vector3(250f, highestblock + 0.31f, 249.3f);
+						position = new Vector3(250f, highestY + 0.31f, 249.3f);
 					}
 				}
 				else {
 					rot = Quaternion.Euler (90, 0, -180);
 					if(highestObj1.transform.position.x > 250.31f) {
 						if(highestObj2.transform.position.x < 249.69f) {
-							position = new Vector3(UnityEngine.Random.Range(249.69f, 250.31f), highestblock + 0.31f, 250f);
+							position = new Vector3(UnityEngine.Random.Range(249.69f, 250.31f), highestY + 0.31f, 250f);
 						}
 						else if(highestObj2.transform.position.x > 249.69f) {
-							position = new Vector3(UnityEngine.Random.Range(249.3f, 249.69f), highestblock + 0.31f, 250f);
+							position = new Vector3(UnityEngine.Random.Range(249.3f, 249.69f), highestY + 0.31f, 250f);
 						}
 					}
 					else if(highestObj1.transform.position.x < 249.69f) {
 						if(highestObj2.transform.position.x > 250.31f) {
-							position = new Vector3(UnityEngine.Random.Range(249.69f, 250.31f), highestblock + 0.31f, 250f);
+							position = new Vector3(UnityEngine.Random.Range(249.69f, 250.31f), highestY + 0.31f, 250f);
 						}
 						else if(highestObj2.transform.position.x < 250.31f) {
-							position = new Vector3(UnityEngine.Random.Range(250.31f, 250.7f), highestblock + 0.31f, 250f);
+							position = new Vector3(UnityEngine.Random.Range(250.31f, 250.7f), highestY + 0.31f, 250f);
 						}
 					}
 					else if(highestObj2.transform.position.x < 249.69f) {
-						position = new Vector3(250.7f, highestblock + 0.31f, 250f);
+						position = new Vector3(250.7f, highestY + 0.31f, 250f);
 					}
 					else if(highestObj2.transform.position.x > 250.31f) {
-						position = new Vector3(249.3f, highestblock + 0.31f, 250f);
+						position = new Vector3(249.3f, highestY + 0.31f, 250f);
 					}
 				}
 			}
 			else {
-				position = new Vector3(UnityEngine.Random.Range(249.3f, 250.7f), highestblock + 0.31f, UnityEngine.Random.Range(249.8f, 250.1f));
+				position = new Vector3(UnityEngine.Random.Range(249.3f, 250.7f), highestY + 0.31f, UnityEngine.Random.Range(249.8f, 250.1f));
 				if(highestZ > -300 && highestZ < -240) {
 					rot = Quaternion.Euler (90, 0, -180);
 				}

@@ -298,7 +298,7 @@ public class TotalBlockCommander : MonoBehaviour
         if (!isGameOver)
         {
             GameObject platform = GameObject.Find("Platform (1)");
-            float highestblock = highestBlock.transform.position.y;
+            float highestY = highestBlock.transform.position.y;
             // the highest block's z angle, -360 to 0, as GenerateBlocks gives it (-180, -270); at x = 90 a yaw is the same turn, so it counts here and the yaw given below is 0
             float highestZ = (Quaternion.Euler(-90, 0, 0) * highestBlock.transform.rotation).eulerAngles.z - 360f;
             GameObject RandBlock;
@@ -332,7 +332,7 @@ public class TotalBlockCommander : MonoBehaviour
             {
                 if (blocks[i].gameObject.GetComponent<SetBlockOnTop>().isOnTop)
                 {
-                    if (blocks[i].transform.position.y > highestblock - 0.25f)
+                    if (blocks[i].transform.position.y > highestY - 0.25f)
                     {
                         highestRow[iterator++] = blocks[i];
                     }
@@ -353,21 +353,21 @@ public class TotalBlockCommander : MonoBehaviour
                     rot = Quaternion.Euler(90, 0, -270);
                     if (not_random.transform.position.z > 250.31f)
                     {
-                        position = new Vector3(250, highestblock + 0.31f, Random.Range(249.3f, 249.69f));
+                        position = new Vector3(250, highestY + 0.31f, Random.Range(249.3f, 249.69f));
                     } else if (not_random.transform.position.z < 249.69f)
                     {
-                        position = new Vector3(250, highestblock + 0.31f, Random.Range(250.31f, 250.7f));
+                        position = new Vector3(250, highestY + 0.31f, Random.Range(250.31f, 250.7f));
                     }
                     else
                     {
                         int num = (int)Random.Range(0, 2);
                         if (num < 1)
                         {
-                            position = new Vector3(250, highestblock + 0.31f, 249.3f);
+                            position = new Vector3(250, highestY + 0.31f, 249.3f);
                         }
                         else
                         {
-                            position = new Vector3(250, highestblock + 0.31f, 250.7f);
+                            position = new Vector3(250, highestY + 0.31f, 250.7f);
                         }
                     }
                 }
@@ -376,21 +376,21 @@ public class TotalBlockCommander : MonoBehaviour
                     rot = Quaternion.Euler(90, 0, -180);
                     if (not_random.transform.position.x > 250.31f)
                     {
-                        position = new Vector3(Random.Range(249.3f, 249.69f), highestblock + 0.31f, 250);
+                        position = new Vector3(Random.Range(249.3f, 249.69f), highestY + 0.31f, 250);
                     } else if (not_random.transform.position.x < 249.69f)
                     {
-                        position = new Vector3(Random.Range(250.31f, 250.7f), highestblock + 0.31f, 250);
+                        position = new Vector3(Random.Range(250.31f, 250.7f), highestY + 0.31f, 250);
                     }
                     else
                     {
                         int rand = (int)Random.Range(0, 2);
                         if (rand < 1)
                         {
-                            position = new Vector3(249.3f, highestblock + 0.31f, 250);
+                            position = new Vector3(249.3f, highestY + 0.31f, 250);
                         }
                         else
                         {
-                            position = new Vector3(250.7f, highestblock + 0.31f, 250);
+                            position = new Vector3(250.7f, highestY + 0.31f, 250);
                         }
                     }
                 }
@@ -423,31 +423,31 @@ public class TotalBlockCommander : MonoBehaviour
                     {
                         if (right.transform.position.z < 249.69f)
                         {
-                            position = new Vector3(250, highestblock + 0.31f, Random.Range(249.69f, 250.31f));
+                            position = new Vector3(250, highestY + 0.31f, Random.Range(249.69f, 250.31f));
                         }
                         else if (right.transform.position.z > 249.69f)
                         {
-                            position = new Vector3(250, highestblock + 0.31f, Random.Range(249.3f, 249.69f));
+                            position = new Vector3(250, highestY + 0.31f, Random.Range(249.3f, 249.69f));
                         }
                     }
                     else if (left.transform.position.z <  249.69f)
                     {
                         if (right.transform.position.z > 250.31f)
                         {
-                            position = new Vector3(250, highestblock + 0.31f, Random.Range(249.69f, 250.31f));
+                            position = new Vector3(250, highestY + 0.31f, Random.Range(249.69f, 250.31f));
                         }
                         else if (right.transform.position.z < 250.31f)
                         {
-                            position = new Vector3(250, highestblock + 0.31f, Random.Range(250.31f, 250.7f));
+                            position = new Vector3(250, highestY + 0.31f, Random.Range(250.31f, 250.7f));
                         }
                     }
                     else if (right.transform.position.z < 249.69f)
                     {
-                        position = new Vector3(250, highestblock + 0.31f, 250.7f);
+                        position = new Vector3(250, highestY + 0.31f, 250.7f);
                     }
                     else if (right.transform.position.z > 250.31f)
                     {
-                        position = new Vector3(250, highestblock + 0.31f, 249.3f);
+                        position = new Vector3(250, highestY + 0.31f, 249.3f);
                     }
                 } 
                 else
@@ -457,37 +457,37 @@ public class TotalBlockCommander : MonoBehaviour
                     {
                         if (right.transform.position.x < 249.69f)
                         {
-                            position = new Vector3(Random.Range(249.69f, 250.31f), highestblock + 0.31f, 250);
+                            position = new Vector3(Random.Range(249.69f, 250.31f), highestY + 0.31f, 250);
                         }
                         else if (right.transform.position.x > 249.69f)
                         {
-                            position = new Vector3(Random.Range(249.3f, 249.69f), highestblock + 0.31f, 250);
+                            position = new Vector3(Random.Range(249.3f, 249.69f), highestY + 0.31f, 250);
                         }
                     }
                     else if (left.transform.position.x <  249.69f)
                     {
                         if (right.transform.position.x > 250.31f)
                         {
-                            position = new Vector3(Random.Range(249.69f, 250.31f), highestblock + 0.31f, 250);
+                            position = new Vector3(Random.Range(249.69f, 250.31f), highestY + 0.31f, 250);
                         }
                         else if (right.transform.position.x < 250.31f)
                         {
-                            position = new Vector3(Random.Range(250.31f, 250.7f), highestblock + 0.31f, 250);
+                            position = new Vector3(Random.Range(250.31f, 250.7f), highestY + 0.31f, 250);
                         }
                     }
                     else if (right.transform.position.x < 249.69f)
                     {
-                        position = new Vector3(250.7f, highestblock + 0.31f, 250);
+                        position = new Vector3(250.7f, highestY + 0.31f, 250);
                     }
                     else if (right.transform.position.x > 250.31f)
                     {
-                        position = new Vector3(249.3f, highestblock + 0.31f, 250);
+                        position = new Vector3(249.3f, highestY + 0.31f, 250);
                     }
                 }
             }
             else
             {
-                position = new Vector3(Random.Range(249.3f, 250.7f), highestblock + 0.31f, Random.Range(249.8f, 250.1f));
+                position = new Vector3(Random.Range(249.3f, 250.7f), highestY + 0.31f, Random.Range(249.8f, 250.1f));
                 if (highestZ > -300 && highestZ < -240f)
                 {
                     rot = Quaternion.Euler(90, 0, -180);

@@ -350,7 +350,7 @@ public class TotalBlockCommanderED : MonoBehaviour {
         if(!isGameOver)
         {
             GameObject platform = GameObject.Find("Platform (1)");
-            float highestblock = highestBlock.transform.position.y;
+            float highestY = highestBlock.transform.position.y;
             // the highest block's z angle, -360 to 0, as GenerateBlocks gives it (-180, -270); at x = 90 a yaw is the same turn, so it counts here and the yaw given below is 0
             float highestZ = (Quaternion.Euler(-90f, 0f, 0f) * highestBlock.transform.rotation).eulerAngles.z - 360f;
 
@@ -407,7 +407,7 @@ public class TotalBlockCommanderED : MonoBehaviour {
             {
                 if (blocks[i].gameObject.GetComponent<SetBlockOnTopED>().isOnTop)
                 {
-                    if(blocks[i].transform.position.y> highestblock-0.25f)
+                    if(blocks[i].transform.position.y> highestY-0.25f)
                     {
 
                         highestRow[iterator++] = blocks[i];
@@ -439,11 +439,11 @@ public class TotalBlockCommanderED : MonoBehaviour {
                         rot = Quaternion.Euler(90f, 0f, -270);                        
                         if (tempBlock.transform.position.z > 250.31f)
                         {
-                            position = new Vector3(250, highestblock + 0.31f, Random.Range(249.3f, 249.69f));
+                            position = new Vector3(250, highestY + 0.31f, Random.Range(249.3f, 249.69f));
                         }
                         else if (tempBlock.transform.position.z < 249.69f)
                         {
-                            position = new Vector3(250, highestblock + 0.31f, Random.Range(250.31f, 250.7f));
+                            position = new Vector3(250, highestY + 0.31f, Random.Range(250.31f, 250.7f));
 
                         }
                         else
@@ -451,9 +451,9 @@ public class TotalBlockCommanderED : MonoBehaviour {
                             int rand = Random.Range(0, 2);
                             if (rand < 1)
                             {
-                                position = new Vector3(250, highestblock + 0.31f, 249.3f);
+                                position = new Vector3(250, highestY + 0.31f, 249.3f);
                             }
-                            else position = new Vector3(250, highestblock + 0.31f, 250.7f);
+                            else position = new Vector3(250, highestY + 0.31f, 250.7f);
                         }
 
                     }
@@ -462,20 +462,20 @@ public class TotalBlockCommanderED : MonoBehaviour {
                         rot = Quaternion.Euler(90f, 0f, -180);
                         if (tempBlock.transform.position.x > 250.31f)
                         {
-                            position = new Vector3(Random.Range(249.3f, 249.69f), highestblock + 0.31f, 250);
+                            position = new Vector3(Random.Range(249.3f, 249.69f), highestY + 0.31f, 250);
                         }
                         else if (tempBlock.transform.position.x < 249.69f)
                         {
-                            position = new Vector3(Random.Range(250.31f, 250.7f), highestblock + 0.31f, 250);
+                            position = new Vector3(Random.Range(250.31f, 250.7f), highestY + 0.31f, 250);
                         }
                         else
                         {
                             int rand = Random.Range(0, 2);
                             if (rand < 1)
                             {
-                                position = new Vector3(249.3f, highestblock + 0.31f, 250);
+                                position = new Vector3(249.3f, highestY + 0.31f, 250);
                             }
-                            else position = new Vector3(250.7f, highestblock + 0.31f, 250);
+                            else position = new Vector3(250.7f, highestY + 0.31f, 250);
                         }
                     }
                 }
@@ -484,20 +484,20 @@ public class TotalBlockCommanderED : MonoBehaviour {
                     rot = Quaternion.Euler(90f, 0f, -180);
                     if (tempBlock.transform.position.x > 250.31f)
                     {
-                        position = new Vector3(Random.Range(249.3f, 249.69f), highestblock + 0.31f, 250);
+                        position = new Vector3(Random.Range(249.3f, 249.69f), highestY + 0.31f, 250);
                     }
                     else if (tempBlock.transform.position.x < 249.69f)
                     {
-                        position = new Vector3(Random.Range(250.31f, 250.7f), highestblock + 0.31f, 250);
+                        position = new Vector3(Random.Range(250.31f, 250.7f), highestY + 0.31f, 250);
                     }
                     else
                     {
                         int rand = Random.Range(0, 2);
                         if (rand < 1)
                         {
-                            position = new Vector3(249.3f, highestblock + 0.31f, 250);
+                            position = new Vector3(249.3f, highestY + 0.31f, 250);
                         }
-                        else position = new Vector3(250.7f, highestblock + 0.31f, 250);
+                        else position = new Vector3(250.7f, highestY + 0.31f, 250);
                     }
                 }
             }
@@ -540,11 +540,11 @@ public class TotalBlockCommanderED : MonoBehaviour {
                         {
                             if (secondTemp.transform.position.z < 249.69f)
                             {
-                                position = new Vector3(250, highestblock + 0.31f, Random.Range(249.69f, 250.31f));
+                                position = new Vector3(250, highestY + 0.31f, Random.Range(249.69f, 250.31f));
                             }
                             else if (secondTemp.transform.position.z > 249.69f)
                             {
-                                position = new Vector3(250, highestblock + 0.31f, Random.Range(249.3f, 249.69f));
+                                position = new Vector3(250, highestY + 0.31f, Random.Range(249.3f, 249.69f));
                             }
 
                         }
@@ -552,11 +552,11 @@ public class TotalBlockCommanderED : MonoBehaviour {
                         {
                             if (secondTemp.transform.position.z > 250.31f)
                             {
-                                position = new Vector3(250, highestblock + 0.31f, Random.Range(249.69f, 250.31f));
+                                position = new Vector3(250, highestY + 0.31f, Random.Range(249.69f, 250.31f));
                             }
                             else if (secondTemp.transform.position.z < 250.31f)
                             {
-                                position = new Vector3(250, highestblock + 0.31f, Random.Range(250.31f, 250.7f));
+                                position = new Vector3(250, highestY + 0.31f, Random.Range(250.31f, 250.7f));
                             }
 
 
@@ -565,11 +565,11 @@ public class TotalBlockCommanderED : MonoBehaviour {
                         {
                             if (secondTemp.transform.position.z < 249.69f)
                             {
-                                position = new Vector3(250, highestblock + 0.31f, 250.7f);
+                                position = new Vector3(250, highestY + 0.31f, 250.7f);
                             }
                             else if (secondTemp.transform.position.z > 250.31f)
                             {
-                                position = new Vector3(250, highestblock + 0.31f, 249.3f);
+                                position = new Vector3(250, highestY + 0.31f, 249.3f);
                             }
                         }
 
@@ -582,12 +582,12 @@ public class TotalBlockCommanderED : MonoBehaviour {
                         {
                             if (secondTemp.transform.position.x < 249.69f)
                             {
-                                position = new Vector3(Random.Range(249.69f, 250.31f), highestblock + 0.31f, 250);
+                                position = new Vector3(Random.Range(249.69f, 250.31f), highestY + 0.31f, 250);
                             }
                             else if (secondTemp.transform.position.x > 249.69f)
                             {
 
-                                position = new Vector3(Random.Range(249.3f, 249.69f), highestblock + 0.31f, 250);
+                                position = new Vector3(Random.Range(249.3f, 249.69f), highestY + 0.31f, 250);
 
                             }
 
@@ -596,11 +596,11 @@ public class TotalBlockCommanderED : MonoBehaviour {
                         {
                             if (secondTemp.transform.position.x > 250.31f)
                             {
-                                position = new Vector3(Random.Range(249.69f, 250.31f), highestblock + 0.31f, 250);
+                                position = new Vector3(Random.Range(249.69f, 250.31f), highestY + 0.31f, 250);
                             }
                             else if (secondTemp.transform.position.x < 250.31f)
                             {
-                                position = new Vector3(Random.Range(250.31f, 250.7f), highestblock + 0.31f, 250);
+                                position = new Vector3(Random.Range(250.31f, 250.7f), highestY + 0.31f, 250);
                             }
 
 
@@ -609,11 +609,11 @@ public class TotalBlockCommanderED : MonoBehaviour {
                         {
                             if (secondTemp.transform.position.x < 249.69f)
                             {
-                                position = new Vector3(250.7f, highestblock + 0.31f, 250);
+                                position = new Vector3(250.7f, highestY + 0.31f, 250);
                             }
                             else if (secondTemp.transform.position.x > 250.31f)
                             {
-                                position = new Vector3(249.3f, highestblock + 0.31f, 250);
+                                position = new Vector3(249.3f, highestY + 0.31f, 250);
                             }
                         }
                     }
@@ -626,12 +626,12 @@ public class TotalBlockCommanderED : MonoBehaviour {
                     {
                         if (secondTemp.transform.position.x < 249.69f)
                         {
-                            position = new Vector3(Random.Range(249.69f, 250.31f), highestblock + 0.31f, 250);
+                            position = new Vector3(Random.Range(249.69f, 250.31f), highestY + 0.31f, 250);
                         }
                         else if (secondTemp.transform.position.x > 249.69f)
                         {
 
-                            position = new Vector3(Random.Range(249.3f, 249.69f), highestblock + 0.31f, 250);
+                            position = new Vector3(Random.Range(249.3f, 249.69f), highestY + 0.31f, 250);
 
                         }
 
@@ -640,11 +640,11 @@ public class TotalBlockCommanderED : MonoBehaviour {
                     {
                         if (secondTemp.transform.position.x > 250.31f)
                         {
-                            position = new Vector3(Random.Range(249.69f, 250.31f), highestblock + 0.31f, 250);
+                            position = new Vector3(Random.Range(249.69f, 250.31f), highestY + 0.31f, 250);
                         }
                         else if (secondTemp.transform.position.x < 250.31f)
                         {
-                            position = new Vector3(Random.Range(250.31f, 250.7f), highestblock + 0.31f, 250);
+                            position = new Vector3(Random.Range(250.31f, 250.7f), highestY + 0.31f, 250);
                         }
 
 
@@ -653,11 +653,11 @@ public class TotalBlockCommanderED : MonoBehaviour {
                     {
                         if (secondTemp.transform.position.x < 249.69f)
                         {
-                            position = new Vector3(250.7f, highestblock + 0.31f, 250);
+                            position = new Vector3(250.7f, highestY + 0.31f, 250);
                         }
                         else if (secondTemp.transform.position.x > 250.31f)
                         {
-                            position = new Vector3(249.3f, highestblock + 0.31f, 250);
+                            position = new Vector3(249.3f, highestY + 0.31f, 250);
                         }
                     }
 
@@ -665,7 +665,7 @@ public class TotalBlockCommanderED : MonoBehaviour {
             }
             else
             {
-                position = new Vector3(Random.Range(249.3f, 250.7f), highestblock + 0.31f, Random.Range(249.8f, 250.1f));
+                position = new Vector3(Random.Range(249.3f, 250.7f), highestY + 0.31f, Random.Range(249.8f, 250.1f));
 
 
                 if (highestZ > -300f)
