@@ -360,7 +360,7 @@ public class TotalBlockCommander : MonoBehaviour
                     }
                     else
                     {
-                        int num = (int)Random.Range(0, 2);
+                        int num = Random.Range(0, 2);
                         if (num < 1)
                         {
                             position = new Vector3(250, highestY + 0.31f, 249.3f);
@@ -383,7 +383,7 @@ public class TotalBlockCommander : MonoBehaviour
                     }
                     else
                     {
-                        int rand = (int)Random.Range(0, 2);
+                        int rand = Random.Range(0, 2);
                         if (rand < 1)
                         {
                             position = new Vector3(249.3f, highestY + 0.31f, 250);

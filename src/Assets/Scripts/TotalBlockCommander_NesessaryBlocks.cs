@@ -317,7 +317,7 @@ public class TotalBlockCommander_NesessaryBlocks : MonoBehaviour
 
         for (int i = 0; i < 6; i++)
         {
-            if (blocks[(int)nesessaryBlocks[i]] == settedBlock)
+            if (blocks[nesessaryBlocks[i]] == settedBlock)
             {
                 countBlocks -= 1;
                 completeBlocks[i] = nesessaryBlocks[i];
@@ -336,13 +336,13 @@ public class TotalBlockCommander_NesessaryBlocks : MonoBehaviour
         {
             if (nesessaryBlocks[i] != completeBlocks[i])
             {
-                blocks[(int)nesessaryBlocks[i]].transform.GetChild(0).GetComponent<MeshRenderer>().enabled = true;
+                blocks[nesessaryBlocks[i]].transform.GetChild(0).GetComponent<MeshRenderer>().enabled = true;
             }
         }
         yield return new WaitForSeconds(5f);
         for(int i =0; i<6; i++)
         {
-            blocks[(int)nesessaryBlocks[i]].transform.GetChild(0).GetComponent<MeshRenderer>().enabled = false;
+            blocks[nesessaryBlocks[i]].transform.GetChild(0).GetComponent<MeshRenderer>().enabled = false;
         }
         SetControlButtons(true);
         isShowing = false;

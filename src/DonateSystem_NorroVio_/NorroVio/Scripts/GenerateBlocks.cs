@@ -15,7 +15,7 @@ public class GenerateBlocks : MonoBehaviour {
 
     void Start () {
 
-        var shop_s = GameObject.Find("Game Controller").GetComponent<ShopContentSaving>().ShowState(); block = GameObject.Find("Game Controller").GetComponent<ShopContentSaving>().blockPrefabs[shop_s.equipped_id];
+        block = GameObject.Find("Game Controller").GetComponent<ShopContentSaving>().blockPrefabs[GameObject.Find("Game Controller").GetComponent<ShopContentSaving>().ShowState().equipped_id];
 
         print(block);
 

@@ -62,8 +62,7 @@ public class LobbySettings : MonoBehaviour
 		}else{
 			GameObject.Find("GameController").GetComponent<GlobalDataSaving>().SaveMusic(0f); //music off
 		}
-		float value = GameObject.Find("CamSens").transform.GetChild(0).gameObject.GetComponent<Slider>().value;
-		GameObject.Find("GameController").GetComponent<GlobalDataSaving>().SaveSensivity(value);
+		GameObject.Find("GameController").GetComponent<GlobalDataSaving>().SaveSensivity(GameObject.Find("CamSens").transform.GetChild(0).gameObject.GetComponent<Slider>().value);
 		if(GameObject.Find("Eng").GetComponent<Image>().color == Color.grey){
 			GameObject.Find("GameController").GetComponent<GlobalDataSaving>().SaveLang("Eng");
 		}
