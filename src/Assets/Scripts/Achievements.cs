@@ -170,11 +170,11 @@ public class Achievements : MonoBehaviour
         panel.transform.GetChild(0).GetComponent<Image>().sprite = sprites[id];
         if (GameObject.Find("GameController").GetComponent<GlobalDataSaving>().ShowLang() == "Eng")
         {
-            panel.transform.GetChild(1).GetComponent<Text>().text = titlesEng[id].ToString();
+            panel.transform.GetChild(1).GetComponent<Text>().text = titlesEng[id];
         }
         else if (GameObject.Find("GameController").GetComponent<GlobalDataSaving>().ShowLang() == "Rus")
         {
-            panel.transform.GetChild(1).GetComponent<Text>().text = titlesRus[id].ToString();
+            panel.transform.GetChild(1).GetComponent<Text>().text = titlesRus[id];
         }
 
         StopAllCoroutines();
