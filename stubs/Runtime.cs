@@ -71,16 +71,16 @@ namespace UnityEngine
     {
         static string loadedFrom;
         static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
-        static string File_ { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
+        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
 
         static Dictionary<string, object> Prefs()
         {
-            if (loadedFrom != File_)
+            if (loadedFrom != FilePath)
             {
-                loadedFrom = File_;
+                loadedFrom = FilePath;
                 prefs.Clear();
-                if (File.Exists(File_))
-                    foreach (var line in File.ReadAllLines(File_))
+                if (File.Exists(FilePath))
+                    foreach (var line in File.ReadAllLines(FilePath))
                     {
                         var p = line.Split('\t');
                         prefs[p[0]] = p[1] == "i" ? (object)int.Parse(p[2], CultureInfo.InvariantCulture) : p[2];
@@ -92,7 +92,7 @@ namespace UnityEngine
         static void Set(string key, object value)
         {
             Prefs()[key] = value;
-            File.WriteAllLines(File_, prefs.Select(p => p.Key + "\t" + (p.Value is int ? "i" : "s") + "\t" + Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
+            File.WriteAllLines(FilePath, prefs.Select(p => p.Key + "\t" + (p.Value is int ? "i" : "s") + "\t" + Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
         }
 
         public static bool HasKey(string key) { return Prefs().ContainsKey(key); }
